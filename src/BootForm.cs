@@ -4,7 +4,6 @@ using bririlin.unity.io;
 using bririlin.unity.form;
 using bririlin.unity.util;
 using bririlin.common.cfg;
-using bririlin.common.util;
 using main;
 using java.lang;
 using java.util;

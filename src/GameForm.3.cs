@@ -129,6 +129,12 @@ namespace form
         }
         public void ResetOffscreenImage()
         {
+            if (offGameScreen_ != null)
+            {
+                offGameScreen_.Dispose();
+            }
+            offGameScreen_ = new Offscreen(GetGameWidth(), GetGameHeight());
+            DrawField();
         }
         public void _drawOrigin(Graphics g)
         {

@@ -1,6 +1,4 @@
-using SerializeData;
 using main;
-using model.data;
 using bririlin.unity.ui;
 using surface;
 using bririlin.unity.surface;
@@ -12,7 +10,7 @@ using bririlin.unity.surface;
 /// </summary>
 namespace form
 {
-	public class GameForm : MyFormBase
+	public partial class GameForm : MyFormBase
 	{
 		//描画
 		//-----------------------------------------
@@ -22,7 +20,7 @@ namespace form
 		public void _draw(Graphics g)
 		{
 			bool fe1 = main.AppData.GetInstance().sysSave_.ints[13] == 1;
-			this.errorFunc_=5000;
+			errorFunc_=5000;
 			Font f = g.GetFont(null);
 
 			//ゲーム内Ｘサイズ
@@ -30,7 +28,7 @@ namespace form
 			//ゲーム内Ｙサイズ
 			int SizeY = this.view_.GetGameHeight() * 100 / 60;
 
-			this.errorFunc_=5400;
+			errorFunc_=5400;
 
 			//ピンチ状態であれば
 			if( view_.CheckFirstTouch(17) ){
@@ -47,10 +45,10 @@ namespace form
 			}
 
 
-			this.errorFunc_ = 10000;
+			errorFunc_ = 10000;
 
-			this.DebugObjecDraw=0;
-			this.DebugAlphaDraw=0;
+			DebugObjecDraw=0;
+			DebugAlphaDraw=0;
 				
 			int i, ui, xx, yy;
 	
@@ -68,9 +66,9 @@ namespace form
 
 			if (OffScreenMode == 1 || (ModeFormZenkai != ModeForm && ModeForm > 0))
 			{
-				this.OffScreenMode = 0;
-				this.RefreshMode = 0;
-				this.MapDrawFlag = 0;
+				OffScreenMode = 0;
+				RefreshMode = 0;
+				MapDrawFlag = 0;
 			}
 			if ( ModeFormZenkai != ModeForm
 					|| CameraZenkaiY - CameraY > 20
@@ -78,7 +76,7 @@ namespace form
 					|| CameraZenkaiX - CameraX >  20
 					|| CameraZenkaiX - CameraX <  -20 )
 			{
-				this.MapDrawFlag = 0;
+				MapDrawFlag = 0;
 			}
 
 			if (ObjecRefresh != 0)
@@ -87,7 +85,7 @@ namespace form
 				{
 					ObjecUpDown[i] = (short)i;
 				}
-				this.CheckSchool();
+				CheckSchool();
 				ObjecRefresh = 0;
 			}
 
@@ -205,7 +203,7 @@ namespace form
 
 			for (i = 0; i < 3; i++)
 			{
-				this.KenkyuRefPoint[i] = KenkyuPoint[i];
+				KenkyuRefPoint[i] = KenkyuPoint[i];
 			}
 
 
@@ -219,10 +217,10 @@ namespace form
 			{
 				if (PointerMode == 0 || PointerMode == 2 )
 				{
-					this.errorFunc_=10610;
+					errorFunc_=10610;
 					if (TimeBarTime != 0)
 					{
-						this.errorFunc_=10620;
+						errorFunc_=10620;
 						lg.SetColor(83, 54, 13);
 						lg.FillRect(PosX, PosY, 103, 23);
 						lg.SetColor(224, 222, 178);
@@ -243,32 +241,32 @@ namespace form
 				}
 			}
 
-			this.errorFunc_=10700;
+			errorFunc_=10700;
 			int sideSpacing = view_.GetSideSoftWidth();
 			
-			this.errorFunc_=10710;
+			errorFunc_=10710;
 			int WebWidth = main.AppData.ClampMin( view_.GetGameWidth() ,240 + sideSpacing*2);
 			
-			this.errorFunc_=10720;
+			errorFunc_=10720;
 			float baseScale = (WebWidth - sideSpacing * 2) / 240f;
 			
-			this.errorFunc_=10730;
+			errorFunc_=10730;
 			float base0 = sideSpacing - 1f * baseScale;
 			float base1 = (0 + VIEW_H - 21);
 			float baseScaleX = 116f * baseScale, lbaseScaleY = 20f;
 
-			this.errorFunc_=10720;
+			errorFunc_=10720;
 			
 			if (ModeForm == 0 && ModeMenu == 1 || ModeForm == 8 || ModeForm == 17 || ModeForm == 19)
 			{
-				this.errorFunc_=10730;
+				errorFunc_=10730;
 				lg.SetOrigin(sideSpacing, view_.GetGameHeight() - 240);
 
 				PosX = 6;
 				PosY = 213;
 
 				lg.DrawScaledImage(imgInterface, 0, 240 - 21*MenuTime[0]/3, WebWidth - sideSpacing * 2, 21*MenuTime[0]/3, 0, 44 - 21*MenuTime[0]/3, 240, 21*MenuTime[0]/3);
-				this.errorFunc_=10740;
+				errorFunc_=10740;
 
 				for (i = 0; i < 3; i++)
 				{
@@ -280,9 +278,9 @@ namespace form
 				}
 
 
-				this.errorFunc_=10750;
+				errorFunc_=10750;
 				lg.SetOrigin(0, 0);
-				this.errorFunc_=10760;
+				errorFunc_=10760;
 			}
 			
 			
@@ -341,7 +339,7 @@ namespace form
 				{
 					if (MessageTime[i] > 0)
 					{
-						this.errorFunc_=10871;
+						errorFunc_=10871;
 						if (MessageTime[i] == 59)
 						{
 							if (MessageNoSound[i] == 0)
@@ -361,7 +359,7 @@ namespace form
 						lg.SetClip(0, 240 - ui - 30, WebWidth - sideSpacing * 2, 21 * MessageAnime[i] / 3 + 30);
 						lg.DrawScaledImage(imgInterface, 0, 240 - ui, WebWidth - sideSpacing * 2, 21 * MessageAnime[i] / 3, 0, 23, 240, 21 * MessageAnime[i] / 3);
 
-						this.errorFunc_=10872;
+						errorFunc_=10872;
 
 						xx = 0;
 						
@@ -827,8 +825,8 @@ namespace form
 
 
 			errorFunc_=11100;
-			this.ModeFormZenkai = ModeForm;
-			this.MainModeZenkai = MainMode;
+			ModeFormZenkai = ModeForm;
+			MainModeZenkai = MainMode;
 		}
 
 		public void _draw2(Graphics g)

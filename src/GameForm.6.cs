@@ -2,7 +2,6 @@ using System;
 
 namespace form {
 	
-	using common;
 
 	public partial class GameForm : MyFormBase {
 

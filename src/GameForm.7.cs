@@ -239,11 +239,6 @@ namespace form
             }
         }
 
-        internal Vector3D touchCameraSpeed_;
-        internal Vector3D touchCameraDecimal_;
-        internal FastVector touchCameraPoint_ = new FastVector();
-
-        public int select_;
 
         public override int GetTouchValue(int type, int index) {
             type &= unchecked((int)0xffff0000);

@@ -1,28 +1,15 @@
 using form;
-using formc.view;
-using formm;
 using java.lang;
 using java.util;
 using bririlin.common;
 using bririlin.unity;
-using bririlin.unity.graphics;
-using bririlin.unity.math;
-using bririlin.unity.system;
 using bririlin.unity.ui;
-using MyModel;
-using MyModel.Common;
-using mydata;
-using mygame;
-using ProtoBuf;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.Events;
-using UnityEngine.Serialization;
-using UnityEngine.UI;
 
 namespace form
 {
-	public class GameForm : MyFormBase
+	public partial class GameForm : MyFormBase
 	{
 		public const int PINCH_SACLE_PADDING = 40;
 
@@ -2064,7 +2051,7 @@ namespace form
 
 		internal static int EventChinpan;
 
-		public static long Shikin;
+		public static long Shikin { get { return main.AppData.GetInstance().save_.lngs[0]; } set { main.AppData.GetInstance().save_.lngs[0] = value; } }
 
 		internal static long ZenkaiShikin;
 

@@ -15,7 +15,7 @@ namespace form
 
     using TouchOption = bririlin.unity.surface.TouchOption;
 
-    public class SubForm : MyFormBase
+    public partial class SubForm : MyFormBase
     {
         public const int TYPE_TEST = 10;
         public const int TYPE_TEST2 = 11;

@@ -6,10 +6,8 @@ using bririlin;
 using bririlin.unity;
 using bririlin.unity.ui;
 using bririlin.unity.form;
-using bririlin.unity.command;
 using bririlin.unity.surface;
 
-using game;
 
 namespace form
 {

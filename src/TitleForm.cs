@@ -8,7 +8,6 @@ using bririlin.unity.ui;
 using bririlin.unity.util;
 using main;
 using surface;
-using system.form;
 using cfg;
 using bririlin.common.cfg;
 
@@ -799,7 +798,7 @@ namespace form
 						{
 						    for (var f = 0; f < 2; f++)
 						    {
-						        GameView.AddTouch(g, 0, 3, 190 + 20 * f - 4, 118, 20, f);
+						        GameView.AddTouch(g, 0, 3, 190 + 20 * f - 4, 118, 20, 196608 | f);
 						    }
 						}
 					}

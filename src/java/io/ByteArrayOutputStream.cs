@@ -1,0 +1,18 @@
+using System;
+using System.IO;
+
+namespace java.io {
+
+	public class ByteArrayOutputStream : OutputStream {
+
+		private MemoryStream buf_ = new MemoryStream();
+
+		public override void Write(int b) {
+			buf_.WriteByte((byte)b);
+		}
+
+		public byte[] ToByteArray() {
+			return buf_.ToArray();
+		}
+	}
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace java.io {
+
+	public abstract class InputStream {
+
+		public abstract int Read();
+	}
+}

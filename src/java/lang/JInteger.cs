@@ -1,0 +1,12 @@
+using System;
+using System.Globalization;
+
+namespace java.lang {
+
+	public class JInteger {
+
+		public static int ParseInt(string s) {
+			return int.Parse(s, NumberStyles.AllowLeadingSign, CultureInfo.InvariantCulture);
+		}
+	}
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace java.lang {
+
+	public interface JRunnable {
+
+		void Run();
+	}
+}

@@ -1,0 +1,23 @@
+namespace surface {
+
+	/*============================================================*/
+	/*	タッチした位置のエフェクト.
+	*/
+	/*============================================================*/
+	public class TouchEffect {
+
+		public int type_;
+		public int x_;
+		public int y_;
+		public int time_;
+		public object arg_;
+
+		public TouchEffect(int type, int x, int y, int time, object arg) {
+			type_ = type;
+			x_ = x;
+			y_ = y;
+			time_ = time;
+			arg_ = arg;
+		}
+	}
+}

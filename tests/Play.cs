@@ -1,0 +1,69 @@
+using System;
+using System.IO;
+using bririlin.unity.form;
+using bririlin.unity.ui;
+using form;
+using main;
+using surface;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Runs main.MainApp frame by frame as the host does, with the saves in a folder of its own.
+public sealed class Play : IDisposable {
+
+	public readonly string Dir;
+	public readonly MainApp App;
+	public readonly StringWriter Out = new StringWriter();
+	private readonly TextWriter stdout_ = Console.Out;
+	public bool Running = true;
+
+	public Play(string dir = null, string res = null) {
+		Dir = dir ?? Path.Combine(Path.GetTempPath(), "pocket-test-" + Guid.NewGuid().ToString("N"));
+		Environment.SetEnvironmentVariable("POCKET_SAVE", Dir);
+		Environment.SetEnvironmentVariable("POCKET_RES", res);
+		Console.SetOut(Out);
+		App = new MainApp(240, 400);
+		App.Start();
+	}
+
+	public FormBase Top => FormManager.GetInstance().GetTopForm();
+
+	public void Frames(int n) {
+		for (int i = 0; i < n && Running; i++) {
+			Running = App.Update();
+		}
+	}
+
+	public void Until(Func<bool> done, int maxFrames = 400) {
+		for (int i = 0; i < maxFrames && Running && !done(); i++) {
+			Running = App.Update();
+		}
+		Assert.True(done(), "condition not reached; top form: " + Top);
+	}
+
+	public Play ToTitle() {
+		Until(() => Top is TitleForm);
+		Frames(2);
+		return this;
+	}
+
+	public void Key(int code) {
+		Canvas.GetInstance().KeyClick(1 << code);
+		Frames(1);
+	}
+
+	public void Tap(int x, int y) {
+		GameView.GetInstance().OnTouchDown(x, y);
+		Frames(1);
+		GameView.GetInstance().OnTouchUp(x, y);
+		Frames(2);
+	}
+
+	public void Dispose() {
+		Console.SetOut(stdout_);
+		Environment.SetEnvironmentVariable("POCKET_RES", null);
+	}
+
+	public const int LEFT = 16, UP = 17, RIGHT = 18, DOWN = 19, FIRE = 20, SOFT1 = 21, SOFT2 = 22, SHARP = 11;
+}
