@@ -45,7 +45,7 @@ namespace form
 			TitleAnimalTime = new int[1];
 			WalkAnime = new int[] { 0, 1, 0, 2 };
 
-			DM_On = new int[2];
+			DM_On = new int[3];
 			RefreshEvent = new long[2];
 			MenuTime = new int[2];
 			MenuNew = new sbyte[6];

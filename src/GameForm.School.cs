@@ -242,7 +242,10 @@ namespace form
 				KentikuX2 = PointX;
 				KentikuY2 = PointY;
 			}
-			DrawField();
+			if (frameCount == 0)
+			{
+				DrawField();
+			}
 		}
 
 		/// <summary>

@@ -56,6 +56,7 @@ namespace form
                     {
                         GameForm.ModeForm = 6;
                         GameForm.StatusY = 0;
+                        canvas_.ClearKeyBuffer();
                     }
                 }
             }

@@ -15,8 +15,11 @@ namespace main {
 
 		private int width_;
 		private int height_;
-		private SKBitmap screen_;
+		// ゲーム画面と、その下にソフトキーの帯をつけた画面
+		private SKBitmap game_;
 		private Graphics g_;
+		private SKBitmap screen_;
+		private Graphics screenG_;
 		private Canvas canvas_;
 		private GameView view_;
 		private FormManager formMan_;
@@ -28,8 +31,10 @@ namespace main {
 		}
 
 		public void Start() {
-			screen_ = new SKBitmap(width_, height_);
-			g_ = new Graphics(screen_);
+			game_ = new SKBitmap(width_, height_);
+			g_ = new Graphics(game_);
+			screen_ = new SKBitmap(width_, height_ + Canvas.SOFTKEY_HEIGHT);
+			screenG_ = new Graphics(screen_);
 			canvas_ = new Canvas();
 			view_ = new GameView(width_, height_);
 			formMan_ = new FormManager();
@@ -48,10 +53,11 @@ namespace main {
 			canvas_.UpdateKeys();
 			formMan_.Update();
 			formMan_.Draw(g_);
-			canvas_.DrawSoftLabels(g_, width_, height_);
 			if (Dialog.Current != null) {
 				Dialog.Current.Draw(g_, width_, height_);
 			}
+			screenG_.GetSkCanvas().DrawBitmap(game_, 0, 0);
+			canvas_.DrawSoftLabels(screenG_, width_, height_);
 			return formMan_.GetTopForm() != null && !UnityEngine.Application.quitRequested;
 		}
 

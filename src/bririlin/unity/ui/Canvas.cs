@@ -19,7 +19,8 @@ namespace bririlin.unity.ui {
 		public const int KEY_SOFT1 = 1 << 21;
 		public const int KEY_SOFT2 = 1 << 22;
 
-		private const int SOFTKEY_HEIGHT = 16;
+		// ソフトキーのラベルはゲーム画面の下の帯に出す
+		public const int SOFTKEY_HEIGHT = 16;
 
 		private static Canvas instance_;
 
@@ -139,12 +140,15 @@ namespace bririlin.unity.ui {
 		public void DrawSoftLabels(Graphics g, int width, int height) {
 			g.SetOrigin(0, 0);
 			g.ClearClip();
+			g.SetRenderMode();
+			g.SetColor(0, 0, 0);
+			g.FillRect(0, height, width, SOFTKEY_HEIGHT);
 			g.SetColor(255, 255, 255);
 			if (softLabels_[0] != null) {
-				g.DrawStringBold(softLabels_[0], 4f, (float)(height - SOFTKEY_HEIGHT + 2), Graphics.GetColorOfRGB(0, 0, 0), 0);
+				g.DrawString(softLabels_[0], 4, height + 2);
 			}
 			if (softLabels_[1] != null) {
-				g.DrawStringBold(softLabels_[1], (float)(width - 4), (float)(height - SOFTKEY_HEIGHT + 2), Graphics.GetColorOfRGB(0, 0, 0), Graphics.RIGHT);
+				g.DrawString(softLabels_[1], width - 4, height + 2, Graphics.RIGHT);
 			}
 		}
 
