@@ -18,7 +18,7 @@ public class GameDefines {
 	public static bool NoLanguageFrom = false;
 
 	// メニューに他のアプリと自社サイトのボタンを出す
-	public static bool isshowbutton = false;
+	public static bool isshowbutton = true;
 
 	public static string URL_SITE = Config.SERVER_URL + "site";
 

@@ -28,6 +28,12 @@ namespace form
 			imgEvent = new Image[DDEventMax];
 
 			// タイトル
+			TitleTime = 0;
+			TitleMenuTime = 0;
+			TitleStringY = 0;
+			ModeForm = 0;
+			ModeMenu = 0;
+			StatusY = 0;
 			TitleSakuraX = new int[20];
 			TitleSakuraY = new int[20];
 			TitleSakuraPowerX = new int[20];
@@ -89,6 +95,8 @@ namespace form
 			KenkyuZenkaiPoint = new int[3];
 			KenkyuRefPoint = new int[3];
 			KenkyuString = new string[] { "文系", "理系", "体育" };
+			// 準備中の行事はない
+			ZyugyoZikkoIndex = -1;
 
 			// マップ (校地)
 			MapFieldMax = 2;
