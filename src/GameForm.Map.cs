@@ -218,7 +218,7 @@ namespace form
 						int o = HumanObjec[i];
 						if (HumanEnabled[i] > 0 && ObjecVisible[o] == 1 && PointTileX(ObjecX[o] + 8, ObjecY[o] + 28) == x && PointTileY(ObjecX[o] + 8, ObjecY[o] + 28) == y)
 						{
-							DrawHuman(og, ObjecX[o], ObjecY[o] - ObjecTakasa[o], HumanFace[i], HumanBody(i), 3 + WalkAnime[KeyAnimeT / 8 % 4]);
+							DrawHuman(og, ObjecX[o], ObjecY[o] - ObjecTakasa[o], HumanFace[i], HumanBody(i), 3);
 						}
 					}
 				}

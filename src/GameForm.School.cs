@@ -180,7 +180,8 @@ namespace form
 			{
 				FieldKey();
 			}
-			for (i = 0; i < MessageTime.Length; i++)
+			// 表示の時間は描画1回に1つ減らす
+			for (i = 0; i < MessageTime.Length && frameCount == 0; i++)
 			{
 				if (MessageTime[i] > 0)
 				{
@@ -191,11 +192,11 @@ namespace form
 					MessageAnime[i] = 0;
 				}
 			}
-			if (TimeBarTime > 0)
+			if (TimeBarTime > 0 && frameCount == 0)
 			{
 				TimeBarTime--;
 			}
-			if (ReportTime > 0)
+			if (ReportTime > 0 && frameCount == 0)
 			{
 				ReportTime--;
 			}

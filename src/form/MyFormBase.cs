@@ -73,8 +73,9 @@ namespace form {
 			return softLabels_[index];
 		}
 
+		// このフォームの上にフォームを積む
 		public bool Push(FormBase form) {
-			return formMan_.Push(form);
+			return Active() && formMan_.Push(form);
 		}
 
 		// このフォームを閉じる
