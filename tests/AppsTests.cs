@@ -1,7 +1,6 @@
 using System;
 using System.Net;
 using System.Reflection;
-using System.Threading;
 using bririlin.common.cfg;
 using form;
 using Xunit;
@@ -53,18 +52,8 @@ public class AppsTests {
 
 	[Fact]
 	public void SiteButtonOpensTheFetchedSite() {
-		HttpListener server = new HttpListener();
-		int port = 20000 + new Random().Next(20000);
-		server.Prefixes.Add("http://127.0.0.1:" + port + "/");
-		server.Start();
-		new Thread(() => {
-			HttpListenerContext c = server.GetContext();
-			byte[] body = System.Text.Encoding.UTF8.GetBytes("1~1~http://127.0.0.1:" + port + "/self");
-			c.Response.OutputStream.Write(body, 0, body.Length);
-			c.Response.Close();
-		}).Start();
 		string old = Config.SERVER_URL;
-		Config.SERVER_URL = "http://127.0.0.1:" + port + "/";
+		HttpListener server = Play.ServeOnce("1~1~http://127.0.0.1/self");
 		GameDefines.ButtonsURL_SeltSite = null;
 		try {
 			using (Play p = NewGame(new Play())) {
@@ -72,7 +61,7 @@ public class AppsTests {
 				p.Key(Play.SOFT2);
 				p.Frames(4);
 				p.Tap(210, 140);
-				Assert.Contains("OpenURL http://127.0.0.1:" + port + "/self", p.Out.ToString());
+				Assert.Contains("OpenURL http://127.0.0.1/self", p.Out.ToString());
 			}
 		} finally {
 			Config.SERVER_URL = old;

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Net;
-using System.Threading;
 using bririlin.common.cfg;
 using bririlin.unity.io;
 using form;
@@ -104,18 +103,8 @@ public class BootTitleTests {
 
 	[Fact]
 	public void GetSelfSiteAsksTheServerSettingAndGoesOnWithoutIt() {
-		HttpListener server = new HttpListener();
-		int port = 20000 + new Random().Next(20000);
-		server.Prefixes.Add("http://127.0.0.1:" + port + "/");
-		server.Start();
-		new Thread(() => {
-			HttpListenerContext c = server.GetContext();
-			byte[] body = System.Text.Encoding.UTF8.GetBytes("1~1~http://127.0.0.1/self@2~0~x");
-			c.Response.OutputStream.Write(body, 0, body.Length);
-			c.Response.Close();
-		}).Start();
 		string old = Config.SERVER_URL;
-		Config.SERVER_URL = "http://127.0.0.1:" + port + "/";
+		HttpListener server = Play.ServeOnce("1~1~http://127.0.0.1/self@2~0~x");
 		GameDefines.ButtonsURL_SeltSite = null;
 		try {
 			using (Play p = new Play().ToTitle()) {

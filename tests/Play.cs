@@ -1,5 +1,8 @@
 using System;
 using System.IO;
+using System.Net;
+using System.Threading;
+using bririlin.common.cfg;
 using bririlin.unity.form;
 using bririlin.unity.ui;
 using form;
@@ -63,6 +66,25 @@ public sealed class Play : IDisposable {
 	public void Dispose() {
 		Console.SetOut(stdout_);
 		Environment.SetEnvironmentVariable("POCKET_RES", null);
+	}
+
+	// A local HTTP server answering one request with body; the server setting points at it.
+	public static HttpListener ServeOnce(string body) {
+		HttpListener server = new HttpListener();
+		int port = 20000 + new Random().Next(20000);
+		server.Prefixes.Add("http://127.0.0.1:" + port + "/");
+		server.Start();
+		new Thread(() => {
+			try {
+				HttpListenerContext c = server.GetContext();
+				byte[] data = System.Text.Encoding.UTF8.GetBytes(body);
+				c.Response.OutputStream.Write(data, 0, data.Length);
+				c.Response.Close();
+			} catch (HttpListenerException) {
+			}
+		}).Start();
+		Config.SERVER_URL = "http://127.0.0.1:" + port + "/";
+		return server;
 	}
 
 	public const int LEFT = 16, UP = 17, RIGHT = 18, DOWN = 19, FIRE = 20, SOFT1 = 21, SOFT2 = 22, SHARP = 11;
