@@ -113,6 +113,13 @@ namespace form {
 			while (first > 0 && !forms_[first].CheckMainWindow()) {
 				first--;
 			}
+			if (drawAll_) {
+				g.ClearRenderRect();
+				g.SetOrigin(0, 0);
+				g.ClearClip();
+				g.SetColor(Canvas.GetInstance().GetBackground());
+				g.FillRect(0, 0, GameView.GetInstance().GetGameWidth(), GameView.GetInstance().GetGameHeight());
+			}
 			drawAll_ = false;
 			GameView view = GameView.GetInstance();
 			for (int i = Math.Max(first, 0); i < forms_.Count; i++) {

@@ -56,7 +56,9 @@ namespace main {
 			if (Dialog.Current != null) {
 				Dialog.Current.Draw(g_, width_, height_);
 			}
-			screenG_.GetSkCanvas().DrawBitmap(game_, 0, 0);
+			using (SKImage image = SKImage.FromPixels(game_.PeekPixels())) {
+				screenG_.GetSkCanvas().DrawImage(image, 0, 0, new SKSamplingOptions(SKFilterMode.Nearest));
+			}
 			canvas_.DrawSoftLabels(screenG_, width_, height_);
 			return formMan_.GetTopForm() != null && !UnityEngine.Application.quitRequested;
 		}

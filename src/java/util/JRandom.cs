@@ -6,10 +6,6 @@ namespace java.util {
 
 		private Random rnd_ = new Random();
 
-		public int NextInt() {
-			return unchecked((int)(uint)rnd_.NextInt64(0x100000000L));
-		}
-
 		public int NextInt(int n) {
 			return rnd_.Next(n);
 		}

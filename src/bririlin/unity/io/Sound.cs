@@ -18,10 +18,6 @@ namespace bririlin.unity.io {
 			type_ = t;
 		}
 
-		public int GetSoundType() {
-			return type_;
-		}
-
 		public int GetState() {
 			return source_.isPlaying ? 2 : 0;
 		}

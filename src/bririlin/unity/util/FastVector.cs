@@ -30,13 +30,5 @@ namespace bririlin.unity.util {
 		public int Size() {
 			return list_.Count;
 		}
-
-		public void AddElement(object o) {
-			list_.Add(o);
-		}
-
-		public object ElementAt(int index) {
-			return list_[index];
-		}
 	}
 }

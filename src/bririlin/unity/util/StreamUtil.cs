@@ -51,10 +51,6 @@ namespace bririlin.unity.util {
 			return Encoding.UTF8.GetString(data);
 		}
 
-		public static bool ReadBool(InputStream s) {
-			return Next(s) != 0;
-		}
-
 		public static void WriteByte(OutputStream s, int v) {
 			s.Write(v & 0xff);
 		}
@@ -86,10 +82,6 @@ namespace bririlin.unity.util {
 			for (int i = 0; i < data.Length; i++) {
 				s.Write(data[i]);
 			}
-		}
-
-		public static void WriteBool(OutputStream s, bool v) {
-			s.Write(v ? 1 : 0);
 		}
 	}
 }
