@@ -85,3 +85,52 @@ public class FrameworkTests {
 		Assert.Equal("費用 1,200円", MyFormBase.LT("費用 <0>", MyFormBase.YEN(1200)));
 	}
 }
+
+public class TouchDispatchTests {
+
+	class AreaForm : bririlin.unity.form.FormBase {
+		public int type_ = -1, value_ = -1;
+		public AreaForm() : base(9) {}
+		public override void Draw(Graphics g) {
+			g.SetOrigin(0, 80);
+			surface.GameView.AddTouch(g, 4, 0, 0, 240, 240, 22);
+			surface.GameView.AddTouch(g, 11, 10, 10, 50, 20, 131072 | 3);
+			surface.GameView.AddTouch(g, 28, 100, 10, 20, 20, 131073, bririlin.unity.surface.TouchOption.Create(4).ExtendValues(65552));
+			surface.GameView.AddTouch(g, 14, 200, 0, 10, 100, 262144, bririlin.unity.surface.TouchOption.Create(12, 3, 131072));
+			surface.GameView.AddTouch(g, 2, 10, 100, 50, 20, 5, bririlin.unity.surface.TouchOption.Create().Flag(64));
+		}
+		public override void SetTouchValue(int type, int value) {
+			type_ = type;
+			value_ = value;
+		}
+	}
+
+	[Fact]
+	public void TapsReachTheTopFormsAreasByComponent() {
+		Canvas c = new Canvas();
+		surface.GameView view = new surface.GameView(240, 400);
+		FormManager fm = new FormManager();
+		AreaForm f = new AreaForm();
+		fm.Push(f);
+		Graphics g = new Graphics(new SkiaSharp.SKBitmap(240, 400));
+		fm.Draw(g);
+		void Tap(int x, int y) { view.OnTouchDown(x, y); view.OnTouchUp(x, y); c.UpdateKeys(); }
+		Tap(20, 95);
+		Assert.Equal(131072, f.type_);
+		Assert.Equal(3, f.value_);
+		Assert.True(c.CheckKeyPulse(Canvas.KEY_FIRE));
+		Tap(110, 95);
+		Assert.Equal(1, f.value_);
+		Assert.True(c.CheckKeyPulse(Canvas.KEY_LEFT));
+		Tap(20, 185);
+		Assert.True(c.CheckKeyPulse(Canvas.KEY_SOFT2));
+		view.OnTouchDown(205, 80 + 99);
+		Assert.Equal(262144, f.type_);
+		Assert.Equal(9, f.value_);
+		view.OnTouchMove(205, 80);
+		Assert.Equal(0, f.value_);
+		view.OnTouchUp(205, 80);
+		c.UpdateKeys();
+		Assert.False(c.CheckKeyPulse(Canvas.KEY_FIRE | Canvas.KEY_SOFT2));
+	}
+}
