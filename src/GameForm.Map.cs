@@ -93,6 +93,27 @@ namespace form
 			CameraY = PointerY - GameHeight / 2;
 		}
 
+		// ドラッグを離した後もその速さ (touchCameraSpeed_) で滑らせ、だんだん止める. 端数は touchCameraDecimal_ にためる.
+		private void SlideCamera()
+		{
+			if (touchCameraSpeed_.x == 0 && touchCameraSpeed_.z == 0)
+			{
+				return;
+			}
+			touchCameraDecimal_.x += touchCameraSpeed_.x;
+			touchCameraDecimal_.z += touchCameraSpeed_.z;
+			PointerX += (int)touchCameraDecimal_.x;
+			PointerY += (int)touchCameraDecimal_.z;
+			touchCameraDecimal_.Set(touchCameraDecimal_.x % 1, 0, touchCameraDecimal_.z % 1);
+			touchCameraSpeed_.Set(touchCameraSpeed_.x * 0.8f, 0, touchCameraSpeed_.z * 0.8f);
+			if (Math.Abs(touchCameraSpeed_.x) < 0.5f && Math.Abs(touchCameraSpeed_.z) < 0.5f)
+			{
+				touchCameraSpeed_.Set(0, 0, 0);
+			}
+			ClampPointer();
+			CameraControl();
+		}
+
 		// 建築中のタッチ: 画面から外れないようにカメラを寄せる
 		public void SetCursorCamera()
 		{

@@ -179,6 +179,7 @@ namespace form
 			if (frameCount == 0 && ModeForm == 0 && ModeMenu == 0)
 			{
 				FieldKey();
+				SlideCamera();
 			}
 			// 表示の時間は描画1回に1つ減らす
 			for (i = 0; i < MessageTime.Length && frameCount == 0; i++)

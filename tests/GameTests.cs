@@ -159,8 +159,14 @@ public class GameTests {
 			}
 			v.OnTouchUp(160, 250);
 			p.Frames(1);
-			Assert.Equal(cx - 100, GameForm.CameraX);
-			Assert.Equal(cy + 50, GameForm.CameraY);
+			// the drag moved it 100, 50; then it slides on with the last move (20, 10) and slows to a stop
+			Assert.Equal(cx - 120, GameForm.CameraX);
+			Assert.Equal(cy + 60, GameForm.CameraY);
+			p.Frames(30);
+			int sx = GameForm.CameraX;
+			p.Frames(5);
+			Assert.Equal(sx, GameForm.CameraX);
+			Assert.InRange(sx, cx - 200, cx - 130);
 			Pinch(p, 60, 300, 1000);
 			Assert.Equal(200, GameForm.scale_);
 			Pinch(p, 60, 300, -1000);
