@@ -7,24 +7,13 @@ using Xunit;
 
 public class AppsTests {
 
-	static Play NewGame(Play p) {
-		p.ToTitle();
-		p.Key(Play.FIRE);
-		p.Key(Play.FIRE);
-		p.Until(() => GameForm.ModeForm == 33);
-		p.Key(Play.FIRE);
-		p.Until(() => p.Top is GameForm);
-		p.Frames(2);
-		return p;
-	}
-
 	static T Field<T>(object o, string name) {
 		return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(o);
 	}
 
 	[Fact]
 	public void OtherAppsButtonOpensTheListAndItsSites() {
-		using (Play p = NewGame(new Play())) {
+		using (Play p = new Play().NewGame()) {
 			p.Key(Play.SOFT2);
 			p.Frames(4);
 			p.Tap(210, 90);
@@ -56,7 +45,7 @@ public class AppsTests {
 		HttpListener server = Play.ServeOnce("1~1~http://127.0.0.1/self");
 		GameDefines.ButtonsURL_SeltSite = null;
 		try {
-			using (Play p = NewGame(new Play())) {
+			using (Play p = new Play().NewGame()) {
 				p.Until(() => GameDefines.ButtonsURL_SeltSite != null);
 				p.Key(Play.SOFT2);
 				p.Frames(4);
@@ -79,7 +68,7 @@ public class AppsTests {
 				p.Key(0);
 				p.Key(0);
 				Assert.Equal(SkiaSharp.SKColors.Black, p.App.GetScreen().GetPixel(238, 258));
-				NewGame(p);
+				p.NewGame();
 				long money = GameForm.Shikin;
 				p.Key(9);
 				Assert.IsType<DebugForm>(p.Top);
@@ -91,7 +80,7 @@ public class AppsTests {
 		} finally {
 			Config.DEBUG = false;
 		}
-		using (Play p = NewGame(new Play())) {
+		using (Play p = new Play().NewGame()) {
 			p.Key(9);
 			Assert.IsType<GameForm>(p.Top);
 		}

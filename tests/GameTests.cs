@@ -10,18 +10,9 @@ public class GameTests {
 
 	const int W = GameForm.WEEK_FRAMES;
 
-	// Title → スタート → empty slot → map select → DOWN → FIRE: a new game on field 2.
-	static Play NewGame(string dir = null) {
-		Play p = new Play(dir).ToTitle();
-		p.Key(Play.FIRE);
-		p.Until(() => p.Top.ToString() == "TitleForm:2");
-		p.Key(Play.FIRE);
-		p.Until(() => p.Top is SubForm && GameForm.ModeForm == SubForm.MODE_MAP_SELECT);
-		p.Key(Play.DOWN);
-		p.Key(Play.FIRE);
-		p.Until(() => p.Top is GameForm);
-		p.Frames(2);
-		return p;
+	// a new game on field 2
+	static Play NewGame() {
+		return new Play().NewGame(1);
 	}
 
 	// Ends the current week (and so the month when TimeDay is its last week) through the game's own update.

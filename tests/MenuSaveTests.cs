@@ -10,17 +10,8 @@ public class MenuSaveTests {
 
 	static AppData Ad => AppData.GetInstance();
 
-	// スタート, the slot (LEFT/RIGHT), the first field
 	static Play Game(int slot = 0, string dir = null) {
-		Play p = new Play(dir).ToTitle();
-		p.Key(Play.FIRE);
-		if (TitleForm.selectSave_ != slot) p.Key(Play.RIGHT);
-		p.Key(Play.FIRE);
-		p.Until(() => GameForm.ModeForm == 33);
-		p.Key(Play.FIRE);
-		p.Until(() => p.Top is GameForm);
-		p.Frames(2);
-		return p;
+		return new Play(dir).NewGame(0, slot);
 	}
 
 	// the game menu from the field, SELECT on item n (0 建築 … 5 ｼｽﾃﾑ)

@@ -51,6 +51,24 @@ public sealed class Play : IDisposable {
 		return this;
 	}
 
+	// スタート, the slot (LEFT/RIGHT), the empty slot's map select, the field: a new game on the field screen.
+	public Play NewGame(int field = 0, int slot = 0) {
+		ToTitle();
+		Key(FIRE);
+		if (TitleForm.selectSave_ != slot) {
+			Key(RIGHT);
+		}
+		Key(FIRE);
+		Until(() => GameForm.ModeForm == 33);
+		for (int i = 0; i < field; i++) {
+			Key(DOWN);
+		}
+		Key(FIRE);
+		Until(() => Top is GameForm);
+		Frames(2);
+		return this;
+	}
+
 	public void Key(int code) {
 		Canvas.GetInstance().KeyClick(1 << code);
 		Frames(1);
