@@ -29,6 +29,17 @@ public class MenuSaveTests {
 		p.Key(Play.FIRE);
 	}
 
+	// restarts on dir and opens slot 1's save menu (続きから 最初から 削除する) at item n
+	static Play SaveMenu(string dir, int n) {
+		Play p = new Play(dir).ToTitle();
+		p.Key(Play.FIRE);
+		p.Key(Play.FIRE);
+		for (int i = 0; i < n; i++) {
+			p.Key(Play.DOWN);
+		}
+		return p;
+	}
+
 	static void Save(Play p) {
 		Sys(p, 0);
 		p.Until(() => Text(p) == "ゲームセーブ完了");
@@ -236,9 +247,7 @@ public class MenuSaveTests {
 			GameForm.TimeDay = 30;
 			Save(p);
 		}
-		using (Play p = new Play(dir).ToTitle()) {
-			p.Key(Play.FIRE);
-			p.Key(Play.FIRE);
+		using (Play p = SaveMenu(dir, 0)) {
 			Assert.Equal(SubForm.TYPE_SAVE_MENU, Assert.IsType<SubForm>(p.Top).type_);
 			p.Key(Play.FIRE);
 			p.Until(() => p.Top is GameForm);
@@ -282,10 +291,7 @@ public class MenuSaveTests {
 			p.Key(Play.FIRE);
 			Save(p);
 		}
-		using (Play p = new Play(dir).ToTitle()) {
-			p.Key(Play.FIRE);
-			p.Key(Play.FIRE);
-			p.Key(Play.DOWN);
+		using (Play p = SaveMenu(dir, 1)) {
 			p.Key(Play.FIRE);
 			Assert.Equal("今のセーブデータに\n上書きされます", Text(p));
 			p.Key(Play.RIGHT);
@@ -310,11 +316,7 @@ public class MenuSaveTests {
 			dir = p.Dir;
 			Save(p);
 		}
-		using (Play p = new Play(dir).ToTitle()) {
-			p.Key(Play.FIRE);
-			p.Key(Play.FIRE);
-			p.Key(Play.DOWN);
-			p.Key(Play.DOWN);
+		using (Play p = SaveMenu(dir, 2)) {
 			p.Key(Play.FIRE);
 			Assert.Contains("消えてしまいます", Text(p));
 			p.Key(Play.FIRE);
