@@ -93,11 +93,12 @@ public class TouchDispatchTests {
 		public AreaForm() : base(9) {}
 		public override void Draw(Graphics g) {
 			g.SetOrigin(0, 80);
-			surface.GameView.AddTouch(g, 4, 0, 0, 240, 240, 22);
 			surface.GameView.AddTouch(g, 11, 10, 10, 50, 20, 131072 | 3);
 			surface.GameView.AddTouch(g, 28, 100, 10, 20, 20, 131073, bririlin.unity.surface.TouchOption.Create(4).ExtendValues(65552));
 			surface.GameView.AddTouch(g, 14, 200, 0, 10, 100, 262144, bririlin.unity.surface.TouchOption.Create(12, 3, 131072));
 			surface.GameView.AddTouch(g, 2, 10, 100, 50, 20, 5, bririlin.unity.surface.TouchOption.Create().Flag(64));
+			// the whole screen, registered last, takes only the taps that miss the other areas
+			surface.GameView.AddTouch(4, 22, bririlin.unity.surface.TouchOption.Create(2));
 		}
 		public override void SetTouchValue(int type, int value) {
 			type_ = type;

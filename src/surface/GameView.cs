@@ -24,6 +24,7 @@ namespace surface {
 
 		private List<TouchComponent> touches_ = new List<TouchComponent>();
 		private List<TouchComponent> drawing_ = new List<TouchComponent>();
+		private int backs_;
 		private FormBase drawingForm_;
 
 		private bool touching_;
@@ -85,6 +86,7 @@ namespace surface {
 		public void EndFrame() {
 			touches_ = drawing_;
 			drawing_ = new List<TouchComponent>();
+			backs_ = 0;
 		}
 
 		public static void AddTouch(Graphics g, int type, int x, int y, Seb seb, int frame, int value) {
@@ -109,7 +111,7 @@ namespace surface {
 			float x1, y1, x2, y2;
 			g.MapToScreen(x - m[0], y - m[2], out x1, out y1);
 			g.MapToScreen(x + w + m[1], y + h + m[3], out x2, out y2);
-			instance_.Add(type, (int)x1, (int)y1, (int)(x2 - x1), (int)(y2 - y1), value, option);
+			instance_.Add(type, (int)x1, (int)y1, (int)(x2 - x1), (int)(y2 - y1), value, option, false);
 		}
 
 		public static void AddTouch(int type) {
@@ -120,11 +122,13 @@ namespace surface {
 			AddTouch(type, 0, option);
 		}
 
+		// 画面全体の領域は、ほかの領域に当たらなかったタッチだけを受ける
 		public static void AddTouch(int type, int value, TouchOption option) {
-			instance_.Add(type, 0, 0, instance_.width_, instance_.height_, value, option);
+			instance_.Add(type, 0, 0, instance_.width_, instance_.height_, value, option, true);
 		}
 
-		private void Add(int type, int x, int y, int w, int h, int value, TouchOption option) {
+		// back: 後ろに置く (画面全体の領域)
+		private void Add(int type, int x, int y, int w, int h, int value, TouchOption option, bool back) {
 			if (option != null && (option.flag_ & TouchOption.FLAG_NOCHECK) != 0) {
 				return;
 			}
@@ -137,7 +141,7 @@ namespace surface {
 			c.value_ = value;
 			c.option_ = option;
 			c.form_ = drawingForm_;
-			drawing_.Add(c);
+			drawing_.Insert(back ? backs_++ : drawing_.Count, c);
 		}
 
 		/*------------------------------------------------------------*/
