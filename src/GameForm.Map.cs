@@ -232,7 +232,14 @@ namespace form
 					if (MapIndex[x][y] == 3 && BillPointX[MapData[x][y]] == x && BillPointY[MapData[x][y]] == y)
 					{
 						int k = BillKentiku[MapData[x][y]];
-						DrawBillSample(og, cx - 30 - (KentikuKatati[k] % 2) * 30, cy + 15 - KentikuHY[k], k);
+						if (KentikuGraph[k] >= 0)
+						{
+							DrawBillSample(og, cx - 30 - (KentikuKatati[k] % 2) * 30, cy + 15 - KentikuHY[k], k);
+						}
+						else if (KentikuGraph[k] == -9)
+						{
+							og.DrawImage(imgSeason, cx - 30, cy - 15, 60, 121, 60, 29);
+						}
 					}
 					for (int i = 0; i < HumanMax; i++)
 					{
