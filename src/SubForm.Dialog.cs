@@ -86,6 +86,12 @@ namespace form
             return type_ == 3 || type_ == 4 || type_ == 9 || type_ == TYPE_SAVE_MENU;
         }
 
+        // メニューの下のフォームも毎フレーム描く
+        public override bool CheckMainWindow()
+        {
+            return !IsMenu();
+        }
+
         public void DrawMenu(Graphics g, int menu)
         {
             DrawMenu(g, SAMPLE_MENUS[menu], x_, y_, select_);

@@ -566,4 +566,45 @@ public class MenuSaveTests {
 			Assert.ThrowsAny<Exception>(() => Ad.LoadGame(0));
 		}
 	}
+
+	/* ---- issue 10: a flowerbed on the field, the game under its menu ---- */
+
+	// the screen pixel at field point (x, y)
+	static SKColor Field(Play p, int x, int y) => p.App.GetScreen().GetPixel(x - GameForm.CameraX, y - GameForm.CameraY);
+
+	[Fact]
+	public void Job10_1_AFlowerbedAndAShopBesideItBothStandOnTheField() {
+		using (Play p = Game()) {
+			Pick(p, 0, 2);
+			Assert.True(GameForm.KentikuGraph[GameForm.KentikuPointIndex[GameForm.PointerIndex]] < 0);
+			At(p, 7, 7);
+			p.Key(Play.FIRE);
+			Pick(p, 1, 3);
+			At(p, 11, 11);
+			SKColor ground = Field(p, 85, 250);
+			At(p, 8, 7);
+			p.Key(Play.FIRE);
+			At(p, 11, 11);
+			Assert.Equal(3, Map(7, 7));
+			Assert.Equal(3, Map(8, 7));
+			Assert.NotEqual(ground, Field(p, 85, 250));
+			Assert.DoesNotContain("GameForm_update", p.Out.ToString());
+		}
+	}
+
+	[Fact]
+	public void Job10_2_TheMenuShowsOverTheFieldWithTheResearchBarAndOnlyItsOwnTaps() {
+		using (Play p = Game()) {
+			SKBitmap field = p.App.GetScreen().Copy();
+			p.Key(Play.SOFT2);
+			p.Frames(4);
+			Assert.NotEqual(field.GetPixel(2, 390), p.App.GetScreen().GetPixel(2, 390));
+			int x = GameForm.PointerX;
+			p.Tap(200, 300);
+			Assert.IsType<GameForm>(p.Top);
+			Assert.Equal(x, GameForm.PointerX);
+			Assert.Equal(field.GetPixel(40, 60), p.App.GetScreen().GetPixel(40, 60));
+			Assert.Equal(field.GetPixel(2, 390), p.App.GetScreen().GetPixel(2, 390));
+		}
+	}
 }
