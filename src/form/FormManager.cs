@@ -91,7 +91,9 @@ namespace form {
 			if (top == null) {
 				return false;
 			}
+			long start = Environment.TickCount64;
 			top.Update();
+			PrintForm.updateMSec_ = Environment.TickCount64 - start;
 			if (printForm_ != null) {
 				printForm_.Update();
 			}
@@ -99,6 +101,7 @@ namespace form {
 		}
 
 		public void Draw(Graphics g) {
+			long start = Environment.TickCount64;
 			long now = DateTime.Now.Ticks / TimeSpan.TicksPerSecond;
 			frames_++;
 			if (now != second_) {
@@ -126,6 +129,7 @@ namespace form {
 				DrawForm(g, forms_[i]);
 			}
 			view.EndFrame();
+			PrintForm.drawMSec_ = Environment.TickCount64 - start;
 			if (printForm_ != null) {
 				DrawForm(g, printForm_);
 			}
