@@ -129,6 +129,7 @@ namespace form {
 			errorFunc_ = 1300;
 			error_			= null;
 			regist_			= null;
+			loadMax_		= 1;	//0除算対策
 			th_					= new JThread(this);
 			th_.Start();
 
@@ -517,14 +518,17 @@ namespace form {
 			loadMax_ = files.Length;
 			loadCnt_ = rsAssets.GetNumRecords();
 
-			int cnt = rsAssets.GetNumRecords();
-			while( cnt < files.Length ) {
-				byte[] data = apdat_.PhpDlFile2(null, files[cnt]);
-				rsAssets.AddRecord( data );
-				cnt++;
-				loadCnt_++;
+			try {
+				int cnt = rsAssets.GetNumRecords();
+				while( cnt < files.Length ) {
+					byte[] data = apdat_.PhpDlFile2(null, files[cnt]);
+					rsAssets.AddRecord( data );
+					cnt++;
+					loadCnt_++;
+				}
+			} finally {
+				rsAssets.CloseRecordStore();
 			}
-			rsAssets.CloseRecordStore();
 			apdat_.sysSave_.ints[1] = BitUtil.On( apdat_.sysSave_.ints[1], 1 );
 			apdat_.SaveSystem();
 

@@ -573,7 +573,7 @@ namespace form
 
 							lg.DrawString("どこまで破壊しますか？", 8, 240 - 16);
 							s = LT("費用 <0>", YEN(hjk));
-							lg.DrawString(s, (int)(232 * baseScale), 236, 4);
+							lg.DrawString(s, (int)(232 * baseScale), 240 - 16, 4);
 						}
 
 

@@ -23,7 +23,7 @@ namespace form
 			imgBill = new Image[DDBillMax];
 			imgBody = new Image[DDBodyMax];
 			imgBodyOp = new Image[DDBodyOpMax];
-			imgFace = new Image[3];
+			imgFace = new Image[DDFaceMax];
 			imgRoad = new Image[DDRoadMax];
 			imgEvent = new Image[DDEventMax];
 

@@ -178,7 +178,7 @@ namespace form
         public override void Draw(Graphics g) {
             base.Draw(g);
             int a = g.GetFont(null).GetSize();
-            int b = (int) g.GetScale();
+            float b = g.GetScale();
             g.Screen(240, 240);
             g.Scale((240 * g.GetScale()) / 320.0f);
             try {

@@ -96,7 +96,7 @@ namespace form
 						int zs = GameForm.PointerHuman;
 						int[] kamokuMax = new int[5];
 						for (int q = 0; q < 5; q++ ) kamokuMax[q] = GameForm.CallKamokuMax(GameForm.HumanZyumin[zs],q);
-						g.DrawString("" +GameForm.ZyuminName[GameForm.HumanZyumin[zs]]+ zs + " m" + GameForm.HumanMode[zs] + " t" + GameForm.HumanTime[zs] + " am" + GameForm.HumanActionTime[zs] + " at" + GameForm.HumanActionTime[zs], 1, GameForm.DisplayY+12-12);
+						g.DrawString("" +GameForm.ZyuminName[GameForm.HumanZyumin[zs]]+ zs + " m" + GameForm.HumanMode[zs] + " t" + GameForm.HumanTime[zs] + " am" + GameForm.HumanActionMode[zs] + " at" + GameForm.HumanActionTime[zs], 1, GameForm.DisplayY+12-12);
 						
 						g.DrawString("" + "ｵｰﾗ" + GameForm.HumanFireNow[zs] + " non" + GameForm.HumanNarabuNon[zs] + " gt" + GameForm.HumanGoTime[zs] + " b" + GameForm.HumanBill[zs] + " mt" + GameForm.HumanGoMeet[zs] + " h" + GameForm.HumanHome[zs] + " st" + GameForm.HumanStatus[zs], 1, GameForm.DisplayY + 24 - 12);
 						if (GameForm.HumanGoMeet[zs] >= 0) {//ミーテムがあるなら
@@ -120,7 +120,7 @@ namespace form
 									g.DrawLine(-GameForm.CameraX+GameForm.HumanPX[zs][q-1] * 60 / 12 / 100 - GameForm.HumanPY[zs][q-1] * 60 / 12 / 100+30,-GameForm.CameraY + GameForm.HumanPX[zs][q-1] * 30 / 12 / 100 + GameForm.HumanPY[zs][q-1] * 30 / 12 / 100 + GameForm.TakasaY(zs),-GameForm.CameraX+GameForm.HumanPX[zs][q] * 60 / 12 / 100 - GameForm.HumanPY[zs][q] * 60 / 12 / 100+30,-GameForm.CameraY + GameForm.HumanPX[zs][q] * 30 / 12 / 100 + GameForm.HumanPY[zs][q] * 30 / 12 / 100 + GameForm.TakasaY(zs),1);
 								}
 								g.SetColor(0x00,0xff,0x00);//緑
-								g.DrawLine(-GameForm.CameraX+GameForm.HumanX[zs] * 60 / 12 / 100 - GameForm.HumanY[zs] * 60 / 12 / 100+30,-GameForm.CameraY + GameForm.HumanX[zs] * 30 / 12 / 100 + GameForm.HumanY[zs] * 30 / 12 / 100,-GameForm.CameraX+GameForm.HumanPX[zs][GameForm.HumanPMax[zs]-2] * 60 / 12 / 100 - GameForm.HumanPY[zs][GameForm.HumanPMax[zs]-2] * 60 / 12 / 100+30,-GameForm.CameraY + GameForm.HumanPX[zs][GameForm.HumanPMax[zs]-2] * 30 / 12 / 100 + GameForm.HumanPY[zs][GameForm.HumanPMax[zs]-2] * 30 / 12 / 100  + GameForm.TakasaY(zs),1);
+								g.DrawLine(-GameForm.CameraX+GameForm.HumanX[zs] * 60 / 12 / 100 - GameForm.HumanY[zs] * 60 / 12 / 100+30,-GameForm.CameraY + GameForm.HumanX[zs] * 30 / 12 / 100 + GameForm.HumanY[zs] * 30 / 12 / 100,-GameForm.CameraX+GameForm.HumanPX[zs][GameForm.HumanPMax[zs]-1] * 60 / 12 / 100 - GameForm.HumanPY[zs][GameForm.HumanPMax[zs]-1] * 60 / 12 / 100+30,-GameForm.CameraY + GameForm.HumanPX[zs][GameForm.HumanPMax[zs]-1] * 30 / 12 / 100 + GameForm.HumanPY[zs][GameForm.HumanPMax[zs]-1] * 30 / 12 / 100  + GameForm.TakasaY(zs),1);
 								g.SetColor(0xff,0x00,0x00);//赤
 								g.DrawLine(-GameForm.CameraX+GameForm.HumanX[zs] * 60 / 12 / 100 - GameForm.HumanY[zs] * 60 / 12 / 100+30,-GameForm.CameraY + GameForm.HumanX[zs] * 30 / 12 / 100 + GameForm.HumanY[zs] * 30 / 12 / 100,-GameForm.CameraX+GameForm.HumanPX[zs][GameForm.HumanPNow[zs]] * 60 / 12 / 100 - GameForm.HumanPY[zs][GameForm.HumanPNow[zs]] * 60 / 12 / 100+30,-GameForm.CameraY + GameForm.HumanPX[zs][GameForm.HumanPNow[zs]] * 30 / 12 / 100 + GameForm.HumanPY[zs][GameForm.HumanPNow[zs]] * 30 / 12 / 100 + GameForm.TakasaY(zs),1);
 							}
@@ -150,7 +150,7 @@ namespace form
 				g.SetColor(0x00,0x00,0x00);
 				if (GameForm.DM_On[2]==1) {
 					g.SetColor(0xff,0xff,0xff);
-					g.FillRect(0,-24,GameForm.DisplayY,24);
+					g.FillRect(0,-24,GameForm.DisplayX,24);
 					g.SetColor(0x1e,0x1e,0x1e);
 					g.DrawString("ModeForm:"+GameForm.ModeForm+" FX:"+GameForm.FormX+" FY"+GameForm.FormY+" SX:"+GameForm.StatusX+" SY:"+GameForm.StatusY+" P:"+GameForm.FormPageNow,1,0-12);
 					if (GameForm.PointX >=2 && GameForm.PointY >=2 && GameForm.PointX < GameForm.MapMaxX-2 && GameForm.PointY < GameForm.MapMaxY-2) {
@@ -188,7 +188,7 @@ namespace form
 			}
 			else
 			{
-				this.DrawNum(g, value, pos[0], pos[1] + 10, w);
+				this.DrawNum(g, value, pos[0], pos[1] + 10, w, percent);
 			}
 			if (flag)
 			{

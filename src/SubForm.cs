@@ -616,7 +616,7 @@ namespace form
                     g.SetColor(255, 227, 165);
 					g.FillRect(x + (cx * 2 + 13) + 1, y + 22 + 2 + GameForm.FormPageNow * (48 * 3 + TYPE_TEST2) / (GameForm.FormPageMax + 1) + 1, 1, (48 * 3 + TYPE_TEST2) / (GameForm.FormPageMax + 1) - 2);
 
-                    if ( GameForm.StatusY == (select_ - scrollValue_ * 2) / 2 || GameForm.FormPageNow != scrollValue_) {
+                    if ( GameForm.StatusY * 2 + GameForm.StatusX != select_ - scrollValue_ * 2 || GameForm.FormPageNow != scrollValue_) {
                         scrollValue_ = GameForm.FormPageNow;
                         select_ = GameForm.StatusY * 2 + scrollValue_ * 2 + GameForm.StatusX;
                     }
