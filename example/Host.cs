@@ -39,6 +39,8 @@ public static class Host {
 		foreach (string[] st in steps) {
 			if (st[0] == "end") {
 				end = int.Parse(st[1]);
+			} else if (st[1] == "end") {
+				end = int.Parse(st[0]);
 			}
 		}
 		for (int frame = 0; frame <= end; frame++) {

@@ -56,7 +56,8 @@ namespace main {
 			if (Dialog.Current != null) {
 				Dialog.Current.Draw(g_, width_, height_);
 			}
-			using (SKImage image = SKImage.FromPixels(game_.PeekPixels())) {
+			using (SKPixmap pixels = game_.PeekPixels())
+			using (SKImage image = SKImage.FromPixels(pixels)) {
 				screenG_.GetSkCanvas().DrawImage(image, 0, 0, new SKSamplingOptions(SKFilterMode.Nearest));
 			}
 			canvas_.DrawSoftLabels(screenG_, width_, height_);
