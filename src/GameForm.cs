@@ -1148,7 +1148,7 @@ namespace form
 
 		internal static readonly int DDTargetData = DDParaData + 1;
 
-		internal static readonly int DDFaceMax = 3;
+		internal const int DDFaceMax = 3;
 
 		internal static int DebugBodyIndex = 0;
 
