@@ -46,7 +46,7 @@ public class AppsTests {
 		GameDefines.ButtonsURL_SeltSite = null;
 		try {
 			using (Play p = new Play().NewGame()) {
-				p.Until(() => GameDefines.ButtonsURL_SeltSite != null);
+				p.UntilTimed(() => GameDefines.ButtonsURL_SeltSite != null);
 				p.Key(Play.SOFT2);
 				p.Frames(4);
 				p.Tap(210, 140);

@@ -108,7 +108,7 @@ public class BootTitleTests {
 		GameDefines.ButtonsURL_SeltSite = null;
 		try {
 			using (Play p = new Play().ToTitle()) {
-				p.Until(() => GameDefines.ButtonsURL_SeltSite != null);
+				p.UntilTimed(() => GameDefines.ButtonsURL_SeltSite != null);
 				Assert.Equal("http://127.0.0.1/self", GameDefines.ButtonsURL_SeltSite);
 			}
 			server.Stop();

@@ -45,6 +45,15 @@ public sealed class Play : IDisposable {
 		Assert.True(done(), "condition not reached; top form: " + Top);
 	}
 
+	// Frames at the game's 30 fps for up to seconds: a wait for another thread, such as a server's answer.
+	public void UntilTimed(Func<bool> done, int seconds = 5) {
+		for (int i = 0; i < seconds * 30 && Running && !done(); i++) {
+			Running = App.Update();
+			Thread.Sleep(1000 / 30);
+		}
+		Assert.True(done(), "condition not reached in " + seconds + " s; top form: " + Top);
+	}
+
 	public Play ToTitle() {
 		Until(() => Top is TitleForm);
 		Frames(2);
