@@ -44,7 +44,7 @@ public class GameTests {
 
 	static long Screen(Play p, int x, int y) => (long)(uint)p.App.GetScreen().GetPixel(x, y);
 
-	// ---- issue 3: new game and the game screen ----
+	// ---- new game and the game screen ----
 
 	[Fact]
 	public void MapSelectListsBothFieldsMovesAndGoesBack() {
@@ -118,7 +118,7 @@ public class GameTests {
 		}
 	}
 
-	// ---- issue 4: the school field ----
+	// ---- the school field ----
 
 	[Fact]
 	public void NewGameDrawsTheFieldWithTheStartingPeople() {

@@ -94,7 +94,7 @@ public class MenuSaveTests {
 
 	static GameForm Gf => Ad.frmGame_;
 
-	/* ---- issue 5: game menu and building ---- */
+	/* ---- game menu and building ---- */
 
 	[Fact]
 	public void Job5_1_Soft2OpensTheMenuUpDownMoveSoft2Closes() {
@@ -211,7 +211,7 @@ public class MenuSaveTests {
 		}
 	}
 
-	/* ---- issue 6: system menu and the save slots ---- */
+	/* ---- system menu and the save slots ---- */
 
 	[Fact]
 	public void Job6_1_SaveShowsDoneAndTheSlotScreenShowsItAfterRestart() {
@@ -567,7 +567,7 @@ public class MenuSaveTests {
 		}
 	}
 
-	/* ---- issue 10: a flowerbed on the field, the game under its menu ---- */
+	/* ---- a flowerbed on the field, the game under its menu ---- */
 
 	// the screen pixel at field point (x, y)
 	static SKColor Field(Play p, int x, int y) => p.App.GetScreen().GetPixel(x - GameForm.CameraX, y - GameForm.CameraY);
