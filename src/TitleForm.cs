@@ -135,7 +135,7 @@ namespace form
 			errorFunc_ = 1200;
 			newGameName_ = "テスト";
 			errorFunc_ = 1210;
-			ChangeState(0);
+			ChangeState(STATE_MENU);
 			errorFunc_ = 1220;
 			GameForm.MainMode = 5;
 			titleY_ = -120;
@@ -184,7 +184,7 @@ namespace form
 			{
 				apdat_.PlayBgm(9);
 			}
-			if (dialog_ != null && dialog_.dialogId_ == 100)
+			if (dialog_ != null && dialog_.dialogId_ == GAMEEND_DIALOG_ID)
 			{
 				if (dialog_.value1_ == 0 && dialog_.result_ == 0)
 				{
@@ -313,27 +313,27 @@ namespace form
 					}
 				}
 			}
-			if (state_ == 0)
+			if (state_ == STATE_MENU)
 			{
 				errorFunc_ = 4200;
 				if (GameForm.TitleMenuTime < 260 && GameForm.ModeForm == 0)
 				{
 					errorFunc_ = 4210;
-					if (canvas_.CheckKeyRepeat(131072))
+					if (canvas_.CheckKeyRepeat(Canvas.KEY_UP))
 					{
 						GameForm.StatusY--;
 					}
-					if (canvas_.CheckKeyRepeat(524288))
+					if (canvas_.CheckKeyRepeat(Canvas.KEY_DOWN))
 					{
 						GameForm.StatusY++;
 					}
-					if (canvas_.CheckKeyPulse(1048576))
+					if (canvas_.CheckKeyPulse(Canvas.KEY_FIRE))
 					{
 						errorFunc_ = 4230;
 						if (GameForm.StatusY == 0)
 						{
 							errorFunc_ = 4240;
-							ChangeState(2);
+							ChangeState(STATE_SAVESLOT);
 							errorFunc_ = 4260;
 						}
 						else if (GameForm.StatusY == 2)
@@ -407,11 +407,11 @@ namespace form
 						}
 					}
 				}
-				if (canvas_.CheckKeyPulse(2097152))
+				if (canvas_.CheckKeyPulse(Canvas.KEY_SOFT1))
 				{
 					Canvas.OpenBrowser(GameDefines.URL_SITE);
 				}
-				if (canvas_.CheckKeyRepeat(131072) || canvas_.CheckKeyRepeat(524288) || canvas_.CheckKeyState(1048576))
+				if (canvas_.CheckKeyRepeat(Canvas.KEY_UP) || canvas_.CheckKeyRepeat(Canvas.KEY_DOWN) || canvas_.CheckKeyState(Canvas.KEY_FIRE))
 				{
 					GameForm.TitleMenuTime = 0;
 				}
@@ -426,23 +426,23 @@ namespace form
 				GameForm.KeyPress = 0;
 				errorFunc_ = 4390;
 			}
-			else if (state_ == 2)
+			else if (state_ == STATE_SAVESLOT)
 			{
 				errorFunc_ = 4400;
 				apdat_.resCom_.seb[1].Frame();
-				if (canvas_.CheckKeyRepeat(65536))
+				if (canvas_.CheckKeyRepeat(Canvas.KEY_LEFT))
 				{
 					selectSave_ = (selectSave_ - 1 + 2) % 2;
 				}
-				if (canvas_.CheckKeyRepeat(262144))
+				if (canvas_.CheckKeyRepeat(Canvas.KEY_RIGHT))
 				{
 					selectSave_ = (selectSave_ + 1 + 2) % 2;
 				}
-				if (canvas_.CheckKeyRepeat(131072))
+				if (canvas_.CheckKeyRepeat(Canvas.KEY_UP))
 				{
 					selectSaveType_ = (selectSaveType_ - 1 + 2) % 2;
 				}
-				if (canvas_.CheckKeyRepeat(524288))
+				if (canvas_.CheckKeyRepeat(Canvas.KEY_DOWN))
 				{
 					selectSaveType_ = (selectSaveType_ + 1 + 2) % 2;
 				}
@@ -477,7 +477,7 @@ namespace form
 					return false;
 				}
 				errorFunc_ = 4500;
-				if (canvas_.CheckKeyPulse(1048576))
+				if (canvas_.CheckKeyPulse(Canvas.KEY_FIRE))
 				{
 					if (apdat_.sysSave_.ints[(selectSaveType_ == 0 ? 8 : 6) + selectSave_] != -1)
 					{
@@ -498,7 +498,7 @@ namespace form
 				}
 				if (apdat_.IsPushSoftLabel(3))
 				{
-					ChangeState(0);
+					ChangeState(STATE_MENU);
 				}
 				errorFunc_ = 4800;
 			}
@@ -759,7 +759,7 @@ namespace form
 					g.DrawStringBold(System.String.Empty + "Lite版", 235f, (float)num3, Graphics.GetColorOfRGB(0, 0, 0), 4);
 				}
 				errorFunc_ = 3200;
-				if (state_ == 0)
+				if (state_ == STATE_MENU)
 				{
 					errorFunc_ = 3300;
 					if (GameForm.TitleMenuTime < 260 && GameForm.ModeForm == 0)
@@ -808,7 +808,7 @@ namespace form
 					}
 					errorFunc_ = 3390;
 				}
-				else if (state_ == 2)
+				else if (state_ == STATE_SAVESLOT)
 				{
 					errorFunc_ = 3400;
 					int num4 = 0;
@@ -919,7 +919,7 @@ namespace form
 				return true;
 			}
 			dialog_ = SubForm.MakeDialog(LT("ゲームを終了します"));
-			dialog_.dialogId_ = 100;
+			dialog_.dialogId_ = GAMEEND_DIALOG_ID;
 			return formMan_.Push(dialog_);
 		}
 
@@ -1001,11 +1001,11 @@ namespace form
 			switch (type)
 			{
 			case 131072:
-				if (state_ == 2)
+				if (state_ == STATE_SAVESLOT)
 				{
 					return selectSaveType_;
 				}
-				if (state_ == 1)
+				if (state_ == STATE_NEWGAME)
 				{
 					return newGameSelect_;
 				}
@@ -1022,11 +1022,11 @@ namespace form
 			switch (type)
 			{
 			case 131072:
-				if (state_ == 2)
+				if (state_ == STATE_SAVESLOT)
 				{
 					selectSaveType_ = value;
 				}
-				else if (state_ == 1)
+				else if (state_ == STATE_NEWGAME)
 				{
 					newGameSelect_ = value;
 				}
