@@ -147,11 +147,11 @@ namespace form
 			selectSave_ = apdat_.sysSave_.ints[10];
 			selectSaveType_ = 1;
 			errorFunc_ = 1300;
-			SoundPlayer instance = SoundPlayer.GetInstance();
-			instance.SetVolume(0, apdat_.sysSave_.ints[2] * 51);
-			instance.SetMute(0, apdat_.sysSave_.ints[2] == 0);
-			instance.SetVolume(1, apdat_.sysSave_.ints[3] * 51);
-			instance.SetMute(1, apdat_.sysSave_.ints[3] == 0);
+			SoundPlayer soundPlayer = SoundPlayer.GetInstance();
+			soundPlayer.SetVolume(0, apdat_.sysSave_.ints[2] * 51);
+			soundPlayer.SetMute(0, apdat_.sysSave_.ints[2] == 0);
+			soundPlayer.SetVolume(1, apdat_.sysSave_.ints[3] * 51);
+			soundPlayer.SetMute(1, apdat_.sysSave_.ints[3] == 0);
 			apdat_.PlaySe(TBGM);
 			POUND_PRESS_CNT = 0;
 			STAR = false;
@@ -161,12 +161,12 @@ namespace form
 			canvas_.SetLinearFilterEnable(app_.GetWidth() * app_.GetHeight() <= 409920);
 			if (MyConfig.TRIAL_VERSION && MyConfig.ADMOB_ENABLE)
 			{
-				int num = app_.GetOrientation();
+				int orientation = app_.GetOrientation();
 				if (app_.GetWidth() > app_.GetHeight())
 				{
-					num = (num + 1) % 4;
+					orientation = (orientation + 1) % 4;
 				}
-				apdat_.sysSave_.ints[12] = num;
+				apdat_.sysSave_.ints[12] = orientation;
 			}
 			GameForm.SchoolName = LT(GameForm.SchoolName) + "\b";
 			GameForm.ZyuminNewName[0] = LT(GameForm.ZyuminNewName[0]) + "\b";
@@ -199,19 +199,19 @@ namespace form
 				GameForm.TitleTime++;
 				if (GameForm.TitleTime >= 125)
 				{
-					int num = 0;
-					while (num < GameForm.TitleSakuraTime.Length)
+					int petal = 0;
+					while (petal < GameForm.TitleSakuraTime.Length)
 					{
-						if (GameForm.TitleSakuraTime[num] == 0 && ((GameForm.TitleTime == 65 && GameForm.Rndm(20) == 0) || (GameForm.TitleTime != 65 && GameForm.Rndm(45) == 0)))
+						if (GameForm.TitleSakuraTime[petal] == 0 && ((GameForm.TitleTime == 65 && GameForm.Rndm(20) == 0) || (GameForm.TitleTime != 65 && GameForm.Rndm(45) == 0)))
 						{
-							GameForm.TitleSakuraTime[num] = 1;
-							GameForm.TitleSakuraX[num] = GameForm.Rndm(240) * 10;
-							GameForm.TitleSakuraY[num] = -400;
-							GameForm.TitleSakuraPowerX[num] = -10 + GameForm.Rndm(20);
-							GameForm.TitleSakuraPowerY[num] = 10 + GameForm.Rndm(10);
-							GameForm.TitleSakuraOmote[num] = GameForm.Rndm(2);
+							GameForm.TitleSakuraTime[petal] = 1;
+							GameForm.TitleSakuraX[petal] = GameForm.Rndm(240) * 10;
+							GameForm.TitleSakuraY[petal] = -400;
+							GameForm.TitleSakuraPowerX[petal] = -10 + GameForm.Rndm(20);
+							GameForm.TitleSakuraPowerY[petal] = 10 + GameForm.Rndm(10);
+							GameForm.TitleSakuraOmote[petal] = GameForm.Rndm(2);
 						}
-						num++;
+						petal++;
 					}
 				}
 			}
