@@ -630,7 +630,7 @@ namespace form
 					g.DrawImage(GameForm.imgEvent[1], 64f, 58f, 64, 141, 176, 71);
 				}
 				g.DrawImage(GameForm.imgEvent[1], 180f, 142f, 118, 80, 50, 51);
-				int[] array = new int[]
+				int[] bobY = new int[]
 				{
 					0,
 					-1,
@@ -649,38 +649,38 @@ namespace form
 					2,
 					1
 				};
-				g.DrawImage(GameForm.imgEvent[1], 190f, (float)(51 + array[GameForm.TitleTime / 6 % array.Length]), 168, 80, 49, 58);
+				g.DrawImage(GameForm.imgEvent[1], 190f, (float)(51 + bobY[GameForm.TitleTime / 6 % bobY.Length]), 168, 80, 49, 58);
 				if (GameForm.TitleAnimalTime[0] > 0)
 				{
 					GameForm.TitleAnimalTime[0]++;
-					int num = -1;
+					int animalFrame = -1;
 					if (GameForm.TitleAnimalTime[0] < 10)
 					{
-						num = 0;
+						animalFrame = 0;
 					}
 					else if (GameForm.TitleAnimalTime[0] < 30)
 					{
-						num = 1;
+						animalFrame = 1;
 					}
 					else if (GameForm.TitleAnimalTime[0] < 60)
 					{
-						num = 2;
+						animalFrame = 2;
 					}
 					else if (GameForm.TitleAnimalTime[0] < 80)
 					{
-						num = 1;
+						animalFrame = 1;
 					}
 					else if (GameForm.TitleAnimalTime[0] < 90)
 					{
-						num = 0;
+						animalFrame = 0;
 					}
 					else
 					{
 						GameForm.TitleAnimalTime[0] = 0;
 					}
-					if (num >= 0)
+					if (animalFrame >= 0)
 					{
-						g.DrawImage(GameForm.imgAnimal[3], (float)GameForm.TitleAnimalX[0], 200f, 18 * num, 0, 18, 18);
+						g.DrawImage(GameForm.imgAnimal[3], (float)GameForm.TitleAnimalX[0], 200f, 18 * animalFrame, 0, 18, 18);
 					}
 				}
 				int num2;
@@ -751,12 +751,12 @@ namespace form
 				if (Config.TRIAL_VERSION)
 				{
 					g.SetColor(Graphics.GetColorOfRGB(255, 255, 255));
-					int num3 = -4;
-					if (g.GetOriginY() + num3 < 1)
+					int liteY = -4;
+					if (g.GetOriginY() + liteY < 1)
 					{
-						num3 = 1;
+						liteY = 1;
 					}
-					g.DrawStringBold(System.String.Empty + "Lite版", 235f, (float)num3, Graphics.GetColorOfRGB(0, 0, 0), 4);
+					g.DrawStringBold(System.String.Empty + "Lite版", 235f, (float)liteY, Graphics.GetColorOfRGB(0, 0, 0), 4);
 				}
 				errorFunc_ = 3200;
 				if (state_ == STATE_MENU)
@@ -811,62 +811,62 @@ namespace form
 				else if (state_ == STATE_SAVESLOT)
 				{
 					errorFunc_ = 3400;
-					int num4 = 0;
-					GameForm.DrawWindow(g, 198, 146, num4, LT("セーブスロット ") + ((Jp() ? System.String.Empty : " ") + (selectSave_ + 1) + "/2"));
+					int windowTop = 0;
+					GameForm.DrawWindow(g, 198, 146, windowTop, LT("セーブスロット ") + ((Jp() ? System.String.Empty : " ") + (selectSave_ + 1) + "/2"));
 					if (Active())
 					{
 						GameView.AddTouch(g, 1, 34 - frame_ % 20 / 5, 54, apdat_.resCom_.seb[0], 3, 16);
 						GameView.AddTouch(g, 1, 203 + frame_ % 20 / 5, 54, apdat_.resCom_.seb[0], 1, 18);
 					}
-					int num5 = num4 + 74 + 6;
+					int rowY = windowTop + 74 + 6;
 					errorFunc_ = 3410;
 					g.SetColor(60, 100, 200);
 					if (selectSaveType_ == 0)
 					{
-						g.DrawString("中断データから再開", 120f, (float)(num5 - 11), 2);
+						g.DrawString("中断データから再開", 120f, (float)(rowY - 11), 2);
 					}
 					else
 					{
-						g.DrawString("セーブデータを読込", 120f, (float)(num5 - 11), 2);
+						g.DrawString("セーブデータを読込", 120f, (float)(rowY - 11), 2);
 					}
-					int num6 = 29;
-					int num7 = 181;
-					int num8 = 41;
+					int boxX = 29;
+					int boxWidth = 181;
+					int boxHeight = 41;
 					errorFunc_ = 3420;
-					num5 += 4;
+					rowY += 4;
 					for (int j = 0; j < 2; j++)
 					{
 						errorFunc_ = 3430;
-						GameForm.DrawBox(g, num6, num5, num6 + num7, num5 + num8);
-						int num9 = apdat_.sysSave_.ints[(j == 0 ? 8 : 6) + selectSave_];
-						if (num9 == -1 && j == 0)
+						GameForm.DrawBox(g, boxX, rowY, boxX + boxWidth, rowY + boxHeight);
+						int saveDate = apdat_.sysSave_.ints[(j == 0 ? 8 : 6) + selectSave_];
+						if (saveDate == -1 && j == 0)
 						{
-							apdat_.resCom_.DrawSeb(g, (float)(num6 + 10), (float)(num5 + 15), 5, 1);
+							apdat_.resCom_.DrawSeb(g, (float)(boxX + 10), (float)(rowY + 15), 5, 1);
 							g.SetColor(Graphics.GetColorOfRGB(30, 30, 30));
-							g.DrawString("中断データなし", (float)(7 + num6 + num7 / 2), (float)(num5 + 15), 2);
+							g.DrawString("中断データなし", (float)(7 + boxX + boxWidth / 2), (float)(rowY + 15), 2);
 							g.SetRenderMode(1, 128);
 							g.SetColor(0, 0, 0);
-							g.FillRect((float)num6, (float)num5, (float)num7, (float)num8);
+							g.FillRect((float)boxX, (float)rowY, (float)boxWidth, (float)boxHeight);
 							g.SetRenderMode();
 							if (selectSaveType_ == j && apdat_.IsTopForm(this))
 							{
-								apdat_.resCom_.seb[1].Draw(g, (float)(7 + num6 + num7 - 40), (float)(num5 + 21), apdat_.resCom_.img, -1);
+								apdat_.resCom_.seb[1].Draw(g, (float)(7 + boxX + boxWidth - 40), (float)(rowY + 21), apdat_.resCom_.img, -1);
 							}
 						}
-						else if (num9 == -1 && j == 1)
+						else if (saveDate == -1 && j == 1)
 						{
 							if (selectSaveType_ == j)
 							{
 								g.SetColor(Graphics.GetColorOfRGB(200, 200, 255));
-								g.FillRect((float)(7 + num6 + num7 / 2 - 36 - 5), (float)(num5 + 15 - 1), 82f, 14f);
+								g.FillRect((float)(7 + boxX + boxWidth / 2 - 36 - 5), (float)(rowY + 15 - 1), 82f, 14f);
 							}
-							GameView.AddTouch(g, 3, 0, num5 - 5, 240, num8 + 10, 131072 | j);
-							apdat_.resCom_.DrawSeb(g, (float)(num6 + 10), (float)(num5 + 15), 5, 0);
+							GameView.AddTouch(g, 3, 0, rowY - 5, 240, boxHeight + 10, 131072 | j);
+							apdat_.resCom_.DrawSeb(g, (float)(boxX + 10), (float)(rowY + 15), 5, 0);
 							g.SetColor(Graphics.GetColorOfRGB(30, 30, 30));
-							g.DrawString("空きスロット", (float)(7 + num6 + num7 / 2), (float)(num5 + 15), 2);
+							g.DrawString("空きスロット", (float)(7 + boxX + boxWidth / 2), (float)(rowY + 15), 2);
 							if (selectSaveType_ == j && apdat_.IsTopForm(this))
 							{
-								apdat_.resCom_.seb[1].Draw(g, (float)(7 + num6 + num7 - 40), (float)(num5 + 21), apdat_.resCom_.img, -1);
+								apdat_.resCom_.seb[1].Draw(g, (float)(7 + boxX + boxWidth - 40), (float)(rowY + 21), apdat_.resCom_.img, -1);
 							}
 						}
 						else
@@ -874,29 +874,29 @@ namespace form
 							if (selectSaveType_ == j)
 							{
 								g.SetColor(Graphics.GetColorOfRGB(200, 200, 255));
-								g.FillRect((float)(7 + num6 + 90 - 48 - 5 - (Jp() ? 0 : 6)), (float)(num5 + 7 - 1), (float)(106 + (Jp() ? 0 : 18)), 14f);
+								g.FillRect((float)(7 + boxX + 90 - 48 - 5 - (Jp() ? 0 : 6)), (float)(rowY + 7 - 1), (float)(106 + (Jp() ? 0 : 18)), 14f);
 							}
-							GameView.AddTouch(g, 3, 0, num5 - 5, 240, num8 + 10, 131072 | j);
-							apdat_.resCom_.DrawSeb(g, (float)(num6 + 10), (float)(num5 + 6), 5, (j == 0) ? 1 : 0);
+							GameView.AddTouch(g, 3, 0, rowY - 5, 240, boxHeight + 10, 131072 | j);
+							apdat_.resCom_.DrawSeb(g, (float)(boxX + 10), (float)(rowY + 6), 5, (j == 0) ? 1 : 0);
 							g.SetColor(Graphics.GetColorOfRGB(30, 30, 30));
-							g.DrawString(LF("11,,+1"), apdat_.sysSave_.strs[(j == 0 ? 6 : 2) + selectSave_], (float)(7 + num6 + 90), (float)(num5 + 7), 2);
-							int num10 = num9 / 10000 - 1;
-							int num11 = num9 % 10000 / 100 - 1;
-							int num12 = num9 % 100 - 1;
+							g.DrawString(LF("11,,+1"), apdat_.sysSave_.strs[(j == 0 ? 6 : 2) + selectSave_], (float)(7 + boxX + 90), (float)(rowY + 7), 2);
+							int year = saveDate / 10000 - 1;
+							int month = saveDate % 10000 / 100 - 1;
+							int week = saveDate % 100 - 1;
 							g.SetColor(Graphics.GetColorOfRGB(30, 30, 30));
-							g.DrawString(LF("10,,+2"), LT("<0>年<1>月<2>週", StringUtil.FormatString(JString.ValueOf(num10 + 1), 2, ' ') + "\t" + StringUtil.FormatString(JString.ValueOf(num11 + 1), 2, ' ', false) + "\t" + JString.ValueOf(num12 + 1)), (float)(7 + num6 + 70 - 72), (float)(num5 + 24));
-							g.DrawString(YEN(JLong.ParseLong(apdat_.sysSave_.strs[(j == 0 ? 8 : 4) + selectSave_])), (float)(num6 + 172), (float)(num5 + 24), 4);
+							g.DrawString(LF("10,,+2"), LT("<0>年<1>月<2>週", StringUtil.FormatString(JString.ValueOf(year + 1), 2, ' ') + "\t" + StringUtil.FormatString(JString.ValueOf(month + 1), 2, ' ', false) + "\t" + JString.ValueOf(week + 1)), (float)(7 + boxX + 70 - 72), (float)(rowY + 24));
+							g.DrawString(YEN(JLong.ParseLong(apdat_.sysSave_.strs[(j == 0 ? 8 : 4) + selectSave_])), (float)(boxX + 172), (float)(rowY + 24), 4);
 							if (selectSaveType_ == j && apdat_.IsTopForm(this))
 							{
-								apdat_.resCom_.seb[1].Draw(g, (float)(7 + num6 + 151 + (MyFormBase.Jp() ? 0 : 12)), (float)(num5 + 12), apdat_.resCom_.img, -1);
+								apdat_.resCom_.seb[1].Draw(g, (float)(7 + boxX + 151 + (MyFormBase.Jp() ? 0 : 12)), (float)(rowY + 12), apdat_.resCom_.img, -1);
 							}
 						}
-						num5 += 47;
+						rowY += 47;
 					}
 					errorFunc_ = 3500;
-					num5 -= 2;
+					rowY -= 2;
 					g.SetColor(Graphics.GetColorOfRGB(125, 158, 116));
-					g.DrawString("データを選択してください", 120f, (float)num5, 2);
+					g.DrawString("データを選択してください", 120f, (float)rowY, 2);
 				}
 				if (!GameDefines.NoLanguageFrom)
 				{
