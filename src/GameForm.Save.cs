@@ -95,21 +95,21 @@ namespace form
 			StreamUtil.WriteInt(os, PointerY);
 		}
 
-		public static void Deserialize(InputStream var_is)
+		public static void Deserialize(InputStream input)
 		{
-			SchoolName = StreamUtil.ReadString(var_is);
-			MapFieldIndex = StreamUtil.ReadInt(var_is);
-			TimeDay = StreamUtil.ReadInt(var_is);
-			GakuenDayTimeNow = StreamUtil.ReadInt(var_is);
-			GameClear = StreamUtil.ReadInt(var_is);
+			SchoolName = StreamUtil.ReadString(input);
+			MapFieldIndex = StreamUtil.ReadInt(input);
+			TimeDay = StreamUtil.ReadInt(input);
+			GakuenDayTimeNow = StreamUtil.ReadInt(input);
+			GameClear = StreamUtil.ReadInt(input);
 			for (int i = 0; i < 3; i++)
 			{
-				KenkyuPoint[i] = StreamUtil.ReadInt(var_is);
-				KenkyuZenkaiPoint[i] = StreamUtil.ReadInt(var_is);
-				SchoolClassMax[i] = StreamUtil.ReadByte(var_is);
+				KenkyuPoint[i] = StreamUtil.ReadInt(input);
+				KenkyuZenkaiPoint[i] = StreamUtil.ReadInt(input);
+				SchoolClassMax[i] = StreamUtil.ReadByte(input);
 			}
-			MapMaxX = StreamUtil.ReadInt(var_is);
-			MapMaxY = StreamUtil.ReadInt(var_is);
+			MapMaxX = StreamUtil.ReadInt(input);
+			MapMaxY = StreamUtil.ReadInt(input);
 			MapIndex = java.util.JTool.MakeArray<sbyte[][]>(MapMaxX, MapMaxY);
 			MapData = java.util.JTool.MakeArray<short[][]>(MapMaxX, MapMaxY);
 			MapTakasa = java.util.JTool.MakeArray<sbyte[][]>(MapMaxX, MapMaxY);
@@ -118,41 +118,41 @@ namespace form
 			{
 				for (int y = 0; y < MapMaxY; y++)
 				{
-					MapIndex[x][y] = StreamUtil.ReadByte(var_is);
-					MapData[x][y] = StreamUtil.ReadShort(var_is);
-					MapTakasa[x][y] = StreamUtil.ReadByte(var_is);
+					MapIndex[x][y] = StreamUtil.ReadByte(input);
+					MapData[x][y] = StreamUtil.ReadShort(input);
+					MapTakasa[x][y] = StreamUtil.ReadByte(input);
 				}
 			}
-			BillMax = StreamUtil.ReadInt(var_is);
+			BillMax = StreamUtil.ReadInt(input);
 			for (int i = 0; i < BILL_LIMIT; i++)
 			{
 				BillEnabled[i] = 0;
 			}
 			for (int i = 0; i < BillMax; i++)
 			{
-				BillEnabled[i] = StreamUtil.ReadByte(var_is);
-				BillKentiku[i] = StreamUtil.ReadShort(var_is);
-				BillPointX[i] = StreamUtil.ReadByte(var_is);
-				BillPointY[i] = StreamUtil.ReadByte(var_is);
+				BillEnabled[i] = StreamUtil.ReadByte(input);
+				BillKentiku[i] = StreamUtil.ReadShort(input);
+				BillPointX[i] = StreamUtil.ReadByte(input);
+				BillPointY[i] = StreamUtil.ReadByte(input);
 			}
-			HumanMax = StreamUtil.ReadInt(var_is);
+			HumanMax = StreamUtil.ReadInt(input);
 			for (int i = 0; i < HumanMax; i++)
 			{
-				HumanEnabled[i] = StreamUtil.ReadByte(var_is);
-				HumanSyurui[i] = StreamUtil.ReadByte(var_is);
-				HumanZyumin[i] = StreamUtil.ReadShort(var_is);
-				HumanFace[i] = StreamUtil.ReadByte(var_is);
-				HumanObjec[i] = StreamUtil.ReadShort(var_is);
-				ZyuminName[i] = StreamUtil.ReadString(var_is);
-				ZyuminFace[i] = StreamUtil.ReadByte(var_is);
-				ZyuminBody[i] = StreamUtil.ReadByte(var_is);
-				ObjecX[i] = StreamUtil.ReadShort(var_is);
-				ObjecY[i] = StreamUtil.ReadShort(var_is);
-				ObjecVisible[i] = StreamUtil.ReadByte(var_is);
-				ObjecTakasa[i] = StreamUtil.ReadByte(var_is);
+				HumanEnabled[i] = StreamUtil.ReadByte(input);
+				HumanSyurui[i] = StreamUtil.ReadByte(input);
+				HumanZyumin[i] = StreamUtil.ReadShort(input);
+				HumanFace[i] = StreamUtil.ReadByte(input);
+				HumanObjec[i] = StreamUtil.ReadShort(input);
+				ZyuminName[i] = StreamUtil.ReadString(input);
+				ZyuminFace[i] = StreamUtil.ReadByte(input);
+				ZyuminBody[i] = StreamUtil.ReadByte(input);
+				ObjecX[i] = StreamUtil.ReadShort(input);
+				ObjecY[i] = StreamUtil.ReadShort(input);
+				ObjecVisible[i] = StreamUtil.ReadByte(input);
+				ObjecTakasa[i] = StreamUtil.ReadByte(input);
 			}
-			PointerX = StreamUtil.ReadInt(var_is);
-			PointerY = StreamUtil.ReadInt(var_is);
+			PointerX = StreamUtil.ReadInt(input);
+			PointerY = StreamUtil.ReadInt(input);
 			PointerMode = 0;
 			PointerHuman = -1;
 			KentikuStep = 0;
