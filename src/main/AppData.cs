@@ -210,9 +210,9 @@ namespace main {
 
 		public bool LoadSystem() {
 			try {
-				InputStream var_is = new ByteArrayInputStream(ReadRecord(RECORD_SYSTEM));
-				sysSave_ = ReadSaveData(var_is);
-				GameForm.Deserialize_sys(var_is);
+				InputStream input = new ByteArrayInputStream(ReadRecord(RECORD_SYSTEM));
+				sysSave_ = ReadSaveData(input);
+				GameForm.Deserialize_sys(input);
 				return true;
 			} catch (System.Exception e) {
 				Log.Info("AppData.LoadSystem", e);
@@ -260,9 +260,9 @@ namespace main {
 		}
 
 		public void LoadGame(int slot, bool interrupted) {
-			InputStream var_is = new ByteArrayInputStream(ReadRecord((interrupted ? RECORD_INTERRUPT : RECORD_GAME) + slot));
-			save_ = ReadSaveData(var_is);
-			GameForm.Deserialize(var_is);
+			InputStream input = new ByteArrayInputStream(ReadRecord((interrupted ? RECORD_INTERRUPT : RECORD_GAME) + slot));
+			save_ = ReadSaveData(input);
+			GameForm.Deserialize(input);
 			sysSave_.ints[10] = slot;
 		}
 
@@ -284,16 +284,16 @@ namespace main {
 			}
 		}
 
-		private static SaveData ReadSaveData(InputStream var_is) {
-			SaveData data = new SaveData(StreamUtil.ReadInt(var_is), StreamUtil.ReadInt(var_is), StreamUtil.ReadInt(var_is));
+		private static SaveData ReadSaveData(InputStream input) {
+			SaveData data = new SaveData(StreamUtil.ReadInt(input), StreamUtil.ReadInt(input), StreamUtil.ReadInt(input));
 			for (int i = 0; i < data.ints.Length; i++) {
-				data.ints[i] = StreamUtil.ReadInt(var_is);
+				data.ints[i] = StreamUtil.ReadInt(input);
 			}
 			for (int i = 0; i < data.lngs.Length; i++) {
-				data.lngs[i] = StreamUtil.ReadLong(var_is);
+				data.lngs[i] = StreamUtil.ReadLong(input);
 			}
 			for (int i = 0; i < data.strs.Length; i++) {
-				data.strs[i] = StreamUtil.ReadString(var_is);
+				data.strs[i] = StreamUtil.ReadString(input);
 			}
 			return data;
 		}
