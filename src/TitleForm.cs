@@ -582,7 +582,7 @@ namespace form
 		public void SmartBeginPaint(Graphics g)
 		{
 			g.SetColor(0, 0, 0);
-			g.FillRect(0f, 0f, (float)view_.GetGameWidth(), (float)view_.GetGameHeight());
+			g.FillRect(0f, 0f, view_.GetGameWidth(), view_.GetGameHeight());
 			g.SetOrigin((view_.GetGameWidth() - 240) / 2, (view_.GetGameHeight() - 240) / 2);
 		}
 
@@ -598,12 +598,12 @@ namespace form
 				g.FillRect(0f, 0f, 240f, 47f);
 				g.DrawImage(GameForm.imgEvent[0], 0f, -60f, 0, 64, 240, 360);
 				DrawSakura(g, 0);
-				g.DrawImage(GameForm.imgEvent[0], (float)(20 - GameForm.TitleTime / 4 % 240), 40f, 87, 12, 63, 33);
-				g.DrawImage(GameForm.imgEvent[0], (float)(100 - GameForm.TitleTime / 4 % 240), 15f, 156, 1, 44, 29);
-				g.DrawImage(GameForm.imgEvent[0], (float)(180 - GameForm.TitleTime / 4 % 240), 35f, 202, 28, 37, 18);
-				g.DrawImage(GameForm.imgEvent[0], (float)(260 - GameForm.TitleTime / 4 % 240), 40f, 87, 12, 63, 33);
-				g.DrawImage(GameForm.imgEvent[0], (float)(340 - GameForm.TitleTime / 4 % 240), 15f, 156, 1, 44, 29);
-				g.DrawImage(GameForm.imgEvent[0], (float)(420 - GameForm.TitleTime / 4 % 240), 35f, 202, 28, 37, 18);
+				g.DrawImage(GameForm.imgEvent[0], 20 - GameForm.TitleTime / 4 % 240, 40f, 87, 12, 63, 33);
+				g.DrawImage(GameForm.imgEvent[0], 100 - GameForm.TitleTime / 4 % 240, 15f, 156, 1, 44, 29);
+				g.DrawImage(GameForm.imgEvent[0], 180 - GameForm.TitleTime / 4 % 240, 35f, 202, 28, 37, 18);
+				g.DrawImage(GameForm.imgEvent[0], 260 - GameForm.TitleTime / 4 % 240, 40f, 87, 12, 63, 33);
+				g.DrawImage(GameForm.imgEvent[0], 340 - GameForm.TitleTime / 4 % 240, 15f, 156, 1, 44, 29);
+				g.DrawImage(GameForm.imgEvent[0], 420 - GameForm.TitleTime / 4 % 240, 35f, 202, 28, 37, 18);
 				if (GameForm.TitleTime > 50)
 				{
 					g.DrawImage(GameForm.imgEvent[1], 0f, 87f, 0, 170, 64, 42);
@@ -612,11 +612,11 @@ namespace form
 				g.SetClip(0f, -24f, 240f, 153f);
 				if (MyFormBase.Jp())
 				{
-					g.DrawImage(GameForm.imgEvent[3], -8f, (float)(7 + GameForm.TitleStringY / 10 - 20), 0, 0, 256, 105);
+					g.DrawImage(GameForm.imgEvent[3], -8f, 7 + GameForm.TitleStringY / 10 - 20, 0, 0, 256, 105);
 				}
 				else
 				{
-					g.DrawImage(GameForm.imgEvent[3], -8f, (float)(7 + GameForm.TitleStringY / 10 - 20), 0, 0, 256, 128);
+					g.DrawImage(GameForm.imgEvent[3], -8f, 7 + GameForm.TitleStringY / 10 - 20, 0, 0, 256, 128);
 				}
 				g.ClearClip();
 				g.DrawImage(GameForm.imgEvent[1], 7f, 142f, 116 * (GameForm.TitleTime / 16 % 2), 212, 30, 28);
@@ -649,7 +649,7 @@ namespace form
 					2,
 					1
 				};
-				g.DrawImage(GameForm.imgEvent[1], 190f, (float)(51 + bobY[GameForm.TitleTime / 6 % bobY.Length]), 168, 80, 49, 58);
+				g.DrawImage(GameForm.imgEvent[1], 190f, 51 + bobY[GameForm.TitleTime / 6 % bobY.Length], 168, 80, 49, 58);
 				if (GameForm.TitleAnimalTime[0] > 0)
 				{
 					GameForm.TitleAnimalTime[0]++;
@@ -680,7 +680,7 @@ namespace form
 					}
 					if (animalFrame >= 0)
 					{
-						g.DrawImage(GameForm.imgAnimal[3], (float)GameForm.TitleAnimalX[0], 200f, 18 * animalFrame, 0, 18, 18);
+						g.DrawImage(GameForm.imgAnimal[3], GameForm.TitleAnimalX[0], 200f, 18 * animalFrame, 0, 18, 18);
 					}
 				}
 				int num2;
@@ -756,7 +756,7 @@ namespace form
 					{
 						liteY = 1;
 					}
-					g.DrawStringBold(System.String.Empty + "Lite版", 235f, (float)liteY, Graphics.GetColorOfRGB(0, 0, 0), 4);
+					g.DrawStringBold(System.String.Empty + "Lite版", 235f, liteY, Graphics.GetColorOfRGB(0, 0, 0), 4);
 				}
 				errorFunc_ = 3200;
 				if (state_ == STATE_MENU)
@@ -823,11 +823,11 @@ namespace form
 					g.SetColor(60, 100, 200);
 					if (selectSaveType_ == 0)
 					{
-						g.DrawString("中断データから再開", 120f, (float)(rowY - 11), 2);
+						g.DrawString("中断データから再開", 120f, rowY - 11, 2);
 					}
 					else
 					{
-						g.DrawString("セーブデータを読込", 120f, (float)(rowY - 11), 2);
+						g.DrawString("セーブデータを読込", 120f, rowY - 11, 2);
 					}
 					int boxX = 29;
 					int boxWidth = 181;
@@ -841,7 +841,7 @@ namespace form
 						int saveDate = apdat_.sysSave_.ints[(j == 0 ? 8 : 6) + selectSave_];
 						if (saveDate == -1 && j == 0)
 						{
-							apdat_.resCom_.DrawSeb(g, (float)(boxX + 10), (float)(rowY + 15), 5, 1);
+							apdat_.resCom_.DrawSeb(g, boxX + 10, rowY + 15, 5, 1);
 							g.SetColor(Graphics.GetColorOfRGB(30, 30, 30));
 							g.DrawString("中断データなし", (float)(7 + boxX + boxWidth / 2), (float)(rowY + 15), 2);
 							g.SetRenderMode(1, 128);
@@ -850,7 +850,7 @@ namespace form
 							g.SetRenderMode();
 							if (selectSaveType_ == j && apdat_.IsTopForm(this))
 							{
-								apdat_.resCom_.seb[1].Draw(g, (float)(7 + boxX + boxWidth - 40), (float)(rowY + 21), apdat_.resCom_.img, -1);
+								apdat_.resCom_.seb[1].Draw(g, 7 + boxX + boxWidth - 40, rowY + 21, apdat_.resCom_.img, -1);
 							}
 						}
 						else if (saveDate == -1 && j == 1)
@@ -858,15 +858,15 @@ namespace form
 							if (selectSaveType_ == j)
 							{
 								g.SetColor(Graphics.GetColorOfRGB(200, 200, 255));
-								g.FillRect((float)(7 + boxX + boxWidth / 2 - 36 - 5), (float)(rowY + 15 - 1), 82f, 14f);
+								g.FillRect(7 + boxX + boxWidth / 2 - 36 - 5, rowY + 15 - 1, 82f, 14f);
 							}
 							GameView.AddTouch(g, 3, 0, rowY - 5, 240, boxHeight + 10, 131072 | j);
-							apdat_.resCom_.DrawSeb(g, (float)(boxX + 10), (float)(rowY + 15), 5, 0);
+							apdat_.resCom_.DrawSeb(g, boxX + 10, rowY + 15, 5, 0);
 							g.SetColor(Graphics.GetColorOfRGB(30, 30, 30));
 							g.DrawString("空きスロット", (float)(7 + boxX + boxWidth / 2), (float)(rowY + 15), 2);
 							if (selectSaveType_ == j && apdat_.IsTopForm(this))
 							{
-								apdat_.resCom_.seb[1].Draw(g, (float)(7 + boxX + boxWidth - 40), (float)(rowY + 21), apdat_.resCom_.img, -1);
+								apdat_.resCom_.seb[1].Draw(g, 7 + boxX + boxWidth - 40, rowY + 21, apdat_.resCom_.img, -1);
 							}
 						}
 						else
@@ -874,10 +874,10 @@ namespace form
 							if (selectSaveType_ == j)
 							{
 								g.SetColor(Graphics.GetColorOfRGB(200, 200, 255));
-								g.FillRect((float)(7 + boxX + 90 - 48 - 5 - (Jp() ? 0 : 6)), (float)(rowY + 7 - 1), (float)(106 + (Jp() ? 0 : 18)), 14f);
+								g.FillRect(7 + boxX + 90 - 48 - 5 - (Jp() ? 0 : 6), rowY + 7 - 1, 106 + (Jp() ? 0 : 18), 14f);
 							}
 							GameView.AddTouch(g, 3, 0, rowY - 5, 240, boxHeight + 10, 131072 | j);
-							apdat_.resCom_.DrawSeb(g, (float)(boxX + 10), (float)(rowY + 6), 5, (j == 0) ? 1 : 0);
+							apdat_.resCom_.DrawSeb(g, boxX + 10, rowY + 6, 5, (j == 0) ? 1 : 0);
 							g.SetColor(Graphics.GetColorOfRGB(30, 30, 30));
 							g.DrawString(LF("11,,+1"), apdat_.sysSave_.strs[(j == 0 ? 6 : 2) + selectSave_], (float)(7 + boxX + 90), (float)(rowY + 7), 2);
 							int year = saveDate / 10000 - 1;
@@ -888,7 +888,7 @@ namespace form
 							g.DrawString(YEN(JLong.ParseLong(apdat_.sysSave_.strs[(j == 0 ? 8 : 4) + selectSave_])), (float)(boxX + 172), (float)(rowY + 24), 4);
 							if (selectSaveType_ == j && apdat_.IsTopForm(this))
 							{
-								apdat_.resCom_.seb[1].Draw(g, (float)(7 + boxX + 151 + (MyFormBase.Jp() ? 0 : 12)), (float)(rowY + 12), apdat_.resCom_.img, -1);
+								apdat_.resCom_.seb[1].Draw(g, 7 + boxX + 151 + (MyFormBase.Jp() ? 0 : 12), rowY + 12, apdat_.resCom_.img, -1);
 							}
 						}
 						rowY += 47;
@@ -896,7 +896,7 @@ namespace form
 					errorFunc_ = 3500;
 					rowY -= 2;
 					g.SetColor(Graphics.GetColorOfRGB(125, 158, 116));
-					g.DrawString("データを選択してください", 120f, (float)rowY, 2);
+					g.DrawString("データを選択してください", 120f, rowY, 2);
 				}
 				if (!GameDefines.NoLanguageFrom)
 				{
