@@ -986,10 +986,10 @@ namespace form
 
 		private void ChangeState(int state)
 		{
-			int[] array = softLabels_[state];
-			if (array != null)
+			int[] labels = softLabels_[state];
+			if (labels != null)
 			{
-				SetSoftLabel(AppData.softLabels_[array[0]], AppData.softLabels_[array[1]], null, null);
+				SetSoftLabel(AppData.softLabels_[labels[0]], AppData.softLabels_[labels[1]], null, null);
 			}
 			state_ = state;
 		}
