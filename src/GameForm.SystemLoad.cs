@@ -5,37 +5,37 @@ namespace form {
 
 	public partial class GameForm : MyFormBase {
 
-		public static void Deserialize_sys(java.io.InputStream var_is) {
+		public static void Deserialize_sys(java.io.InputStream input) {
 			errorFunc_ = 20000;
 			
 			try {
 				errorFunc_ = 20010;
-				KirokuName[0] = (System.String)bririlin.unity.util.StreamUtil.ReadString(var_is);
+				KirokuName[0] = bririlin.unity.util.StreamUtil.ReadString(input);
 				errorFunc_ = 20020;
-				KirokuName[1] = (System.String)bririlin.unity.util.StreamUtil.ReadString(var_is);
+				KirokuName[1] = bririlin.unity.util.StreamUtil.ReadString(input);
 				for (int ua = 0; ua < KirokuTouroku.Length; ua++) {
-					KirokuSuzi[ua] = (long)bririlin.unity.util.StreamUtil.ReadLong(var_is);
-					KirokuTouroku[ua] = (sbyte)bririlin.unity.util.StreamUtil.ReadByte(var_is);
+					KirokuSuzi[ua] = bririlin.unity.util.StreamUtil.ReadLong(input);
+					KirokuTouroku[ua] = bririlin.unity.util.StreamUtil.ReadByte(input);
 				}
 				for (int ua = 0; ua < SeifukuEnabled[0].Length; ua++) {
-					SeifukuEnabled[0][ua] = (sbyte)bririlin.unity.util.StreamUtil.ReadByte(var_is);
-					SeifukuEnabled[1][ua] = (sbyte)bririlin.unity.util.StreamUtil.ReadByte(var_is);
+					SeifukuEnabled[0][ua] = bririlin.unity.util.StreamUtil.ReadByte(input);
+					SeifukuEnabled[1][ua] = bririlin.unity.util.StreamUtil.ReadByte(input);
 				}
-				SenmonMax = (int)bririlin.unity.util.StreamUtil.ReadInt(var_is);
+				SenmonMax = bririlin.unity.util.StreamUtil.ReadInt(input);
 				for (int ua = 0; ua < SenmonMax; ua++) {
-					SenmonEnabled[ua] = (sbyte)bririlin.unity.util.StreamUtil.ReadByte(var_is);
+					SenmonEnabled[ua] = bririlin.unity.util.StreamUtil.ReadByte(input);
 				}
-				KentikuMax = (int)bririlin.unity.util.StreamUtil.ReadInt(var_is);
+				KentikuMax = bririlin.unity.util.StreamUtil.ReadInt(input);
 				for (int ua = 0; ua < KentikuMax; ua++) {
-					KentikuLevel[ua] = (sbyte)bririlin.unity.util.StreamUtil.ReadByte(var_is);
-					KentikuRaikyaku[ua] = (int)bririlin.unity.util.StreamUtil.ReadInt(var_is);
+					KentikuLevel[ua] = bririlin.unity.util.StreamUtil.ReadByte(input);
+					KentikuRaikyaku[ua] = bririlin.unity.util.StreamUtil.ReadInt(input);
 				}
-				MapFieldMax = (int)bririlin.unity.util.StreamUtil.ReadInt(var_is);
+				MapFieldMax = bririlin.unity.util.StreamUtil.ReadInt(input);
 				for (int ua = 0; ua < MapFieldMax; ua++) {
-					MapFieldClear[ua] = (int)bririlin.unity.util.StreamUtil.ReadInt(var_is);
+					MapFieldClear[ua] = bririlin.unity.util.StreamUtil.ReadInt(input);
 				}
 			} catch (System.Exception e) {
-				bririlin.unity.util.Log.Info("エラー:GameForm_deseroalize_sys \n" + errorFunc_ + " " + e, (System.Exception)null);
+				bririlin.unity.util.Log.Info("エラー:GameForm_deseroalize_sys \n" + errorFunc_ + " " + e, null);
 			}
 		}
 
