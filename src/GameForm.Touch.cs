@@ -6,6 +6,7 @@ namespace form
 	using AppData = main.AppData;
 	using TouchComponent = bririlin.unity.surface.TouchComponent;
 	using TouchEvent = bririlin.unity.surface.TouchEvent;
+	using Canvas = bririlin.unity.ui.Canvas;
 	using FastVector = bririlin.unity.util.FastVector;
 	using Log = bririlin.unity.util.Log;
 
@@ -22,7 +23,7 @@ namespace form
             float dx = e.dx * 100 / scale_;
             float dy = e.dy * 100 / scale_;
             switch (type) {
-                case 0: // タッチ開始
+                case TouchEvent.TYPE_START: // タッチ開始
                 {
                     TDownX = e.x;
                     TDownY = e.y;
@@ -65,7 +66,7 @@ namespace form
                             
                             int p = -1;
                             for (int i = 0; i < GameForm.HumanMax; i++) {
-                                if (GameForm.HumanEnabled[i] > 0 && ObjecVisible[GameForm.HumanObjec[i]] == 1 && PointerX >= (int) ObjecX[GameForm.HumanObjec[i]] && PointerX <= (int) ObjecX[GameForm.HumanObjec[i]] + 16 && PointerY >= (int) ObjecY[GameForm.HumanObjec[i]] - (int) ObjecTakasa[GameForm.HumanObjec[i]] && PointerY <= (int) ObjecY[GameForm.HumanObjec[i]] - (int) ObjecTakasa[GameForm.HumanObjec[i]] + 29) {
+                                if (GameForm.HumanEnabled[i] > 0 && ObjecVisible[GameForm.HumanObjec[i]] == 1 && PointerX >= ObjecX[GameForm.HumanObjec[i]] && PointerX <= ObjecX[GameForm.HumanObjec[i]] + 16 && PointerY >= ObjecY[GameForm.HumanObjec[i]] - ObjecTakasa[GameForm.HumanObjec[i]] && PointerY <= ObjecY[GameForm.HumanObjec[i]] - ObjecTakasa[GameForm.HumanObjec[i]] + 29) {
                                     p = i;
                                 }
                             }
@@ -93,7 +94,7 @@ namespace form
                                 if (PointerIndex == 1 || (PointerIndex >= 51 && PointerIndex <= 60)) {
                                     if (KentikuStep == 0) {
                                         TRoadSkip = 1;
-                                        canvas_.KeyClick(1048576);
+                                        canvas_.KeyClick(Canvas.KEY_FIRE);
                                     }
                                 }
                             } //end of touch hit bill
@@ -102,7 +103,7 @@ namespace form
                     } //end of if (ModeForm == 0)
                 }
                 break;
-                case 8: // ドラッグ
+                case TouchEvent.TYPE_DRAG: // ドラッグ
                     if (UnityEngine.Input.touchCount >= 2)
                         break;
                     if (buildLock_ && JMath.Abs(buildDownX_ - e.x) < 4 && JMath.Abs(buildDownY_ - e.y) < 4)
@@ -170,13 +171,13 @@ namespace form
                     touchCameraPoint_.InsertElementAt(point, 0);
                     break;
                 
-                case 5: // タッチ終了
+                case TouchEvent.TYPE_CLICK: // タッチ終了
                 Log.Info("TYPE_CLICK "+x+","+y+" "+touchCameraPoint_.Size()+" dx="+dx+","+dy);
                 if (touchCameraPoint_.Size() < 5 && TDragStart == 0) {
                     // まだ5個以下
                     if (touchBuildDrag_ || PointerMode == 0) {
                         if (TRoadSkip == 0) {
-                            canvas_.KeyClick(1048576);
+                            canvas_.KeyClick(Canvas.KEY_FIRE);
                         }
                     } else if (PointerMode == 1) {
 
@@ -211,21 +212,21 @@ namespace form
                 }
                 break;
 
-                case 1: // ドラッグ終了
+                case TouchEvent.TYPE_END: // ドラッグ終了
                     TDragOn = 0;
                     TRoadSkip = 0;
                 if (touchCameraPoint_.Size() > 0) {
                     if (touchDragCamera_ && TDragStart == 1) {
                         int[] point2 = (int[])touchCameraPoint_.FirstElement();
                         
-                            touchCameraSpeed_.Set((float)((int)dx - point2[0]), 0.0f, (float)((int)dy - point2[1]));
+                            touchCameraSpeed_.Set((int)dx - point2[0], 0.0f, (int)dy - point2[1]);
                             touchCameraDecimal_.Set(0.0f, 0.0f, 0.0f);
                     }
                 }
                 TDragStart = 0;
                 
                 break;
-                case 12: // ピンチ
+                case TouchEvent.TYPE_PINCH: // ピンチ
                     MapDrawFlag = 0;
                     touchBuildDrag_ = false;
                     pinchScaleValue_ = AppData.Clamp(pinchScaleValue_ + e.pinch, GetScaleMin(), GetScaleMax() + PINCH_SACLE_PADDING);
