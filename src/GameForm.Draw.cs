@@ -33,7 +33,7 @@ namespace form
 			//ピンチ状態であれば
 			if( view_.CheckFirstTouch(17) ){
 
-				GameView.AddTouch( g ,17 ,-1000,-1000,2000,2000 ,0 ,bririlin.unity.surface.TouchOption.Drag(1,1).Flag(PINCH_SACLE_PADDING) );
+				GameView.AddTouch( g ,17 ,-1000,-1000,2000,2000 ,0 ,bririlin.unity.surface.TouchOption.Drag(1,1).Flag(40) );
 				
 			}else{
 				GameView.AddTouch( g ,17 ,0,0,VIEW_W  ,VIEW_H+23,0 ,bririlin.unity.surface.TouchOption.Drag(1,1) );
@@ -197,8 +197,8 @@ namespace form
 			lg.DrawImage(imgMain, PosX + 4, PosY + 20 + 1, 0, 53, 118, 13);
 			for (i = 0; i < 3; i++)
 			{
-				lg.DrawImage(imgDataIcon, PosX + PINCH_SACLE_PADDING * i - 1, PosY + 20 - 1, 0 + 16 * i, 16, 16, 16);
-				DrawYen(lg, PosX + PINCH_SACLE_PADDING * i + 39, PosY + 23, KenkyuPoint[i], 0, 1);
+				lg.DrawImage(imgDataIcon, PosX + 40 * i - 1, PosY + 20 - 1, 0 + 16 * i, 16, 16, 16);
+				DrawYen(lg, PosX + 40 * i + 39, PosY + 23, KenkyuPoint[i], 0, 1);
 			}
 
 			for (i = 0; i < 3; i++)
@@ -369,11 +369,11 @@ namespace form
 							{
 								if (8 + f.StringWidth(MessageText[i]) + 6 < WebWidth - sideSpacing * 2 - 34)
 								{
-									lg.DrawImage(imgMain, WebWidth - sideSpacing * 2 - PINCH_SACLE_PADDING, 238 - ui, 78, 191, 31, 21);
+									lg.DrawImage(imgMain, WebWidth - sideSpacing * 2 - 40, 238 - ui, 78, 191, 31, 21);
 								}
 								else
 								{
-									lg.DrawImage(imgMain, WebWidth - sideSpacing * 2 - PINCH_SACLE_PADDING, 238 - ui - 19, 78, 191, 31, 21);
+									lg.DrawImage(imgMain, WebWidth - sideSpacing * 2 - 40, 238 - ui - 19, 78, 191, 31, 21);
 								}
 							}	
 						}

@@ -427,7 +427,7 @@ namespace form
 			R = 0;
 			if (MapIndex[TX][TY] == 1)
 			{
-				if (MapData[TX][TY] >= PINCH_SACLE_PADDING && MapData[TX][TY] < 0x3c)
+				if (MapData[TX][TY] >= 40 && MapData[TX][TY] < 0x3c)
 				{
 					R = 1;
 				}

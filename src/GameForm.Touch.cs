@@ -62,7 +62,7 @@ namespace form
                                 PointerY = 0;
                             }
 
-                            PointerTime = PINCH_SACLE_PADDING;
+                            PointerTime = 40;
                             
                             int p = -1;
                             for (int i = 0; i < GameForm.HumanMax; i++) {
@@ -207,7 +207,7 @@ namespace form
                             PointerY = 0;
                         }
 
-                        PointerTime = PINCH_SACLE_PADDING;
+                        PointerTime = 40;
                     }
                 }
                 break;
