@@ -270,11 +270,11 @@ namespace form
 
 				for (i = 0; i < 3; i++)
 				{
-					lg.DrawImage(imgDataIcon, (PosX + 5 + 75 * i - 2) * baseScale, (float)(PosY + 10 - 1 + 16 - 16 * MenuTime[0] / 3), 0 + 16 * i, 32 - 16 * MenuTime[0] / 3, 16, 16 * MenuTime[0] / 3);
+					lg.DrawImage(imgDataIcon, (PosX + 5 + 75 * i - 2) * baseScale, PosY + 10 - 1 + 16 - 16 * MenuTime[0] / 3, 0 + 16 * i, 32 - 16 * MenuTime[0] / 3, 16, 16 * MenuTime[0] / 3);
 					DrawYen(lg, (int)((PosX + 5 + 75 * i + 66) * baseScale),
 							PosY + 11 + 12 - 10, KenkyuPoint[i], 0, 1);
 					lg.SetColor(51, 26, 89);
-					lg.DrawString(KenkyuString[i], (PosX + 4 + 13 + 4 + 75 * i) * baseScale, (float)(PosY + 11 + 12 - 12));
+					lg.DrawString(KenkyuString[i], (PosX + 4 + 13 + 4 + 75 * i) * baseScale, PosY + 11 + 12 - 12);
 				}
 
 
@@ -297,7 +297,7 @@ namespace form
 				lg.SetClip(6, 240 - 21 - ui, 16, 19);
 				if (HumanSyurui[PointerHuman] != 2)
 				{
-					DrawHuman(lg, 6, 240 - 21 - ui, (int)(HumanFace[PointerHuman]), HumanBody(PointerHuman), 3);
+					DrawHuman(lg, 6, 240 - 21 - ui, HumanFace[PointerHuman], HumanBody(PointerHuman), 3);
 				}
 				lg.ClearClip();
 
@@ -411,7 +411,7 @@ namespace form
 					{
 						if (KentikuStep == 0)
 						{
-							lg.DrawString(MyFormBase.LT("どこから<0>を敷きますか？", MyFormBase.LT(KentikuName[(int)(KentikuPointIndex[PointerIndex])])), 8, 240 - 16);
+							lg.DrawString(MyFormBase.LT("どこから<0>を敷きますか？", MyFormBase.LT(KentikuName[KentikuPointIndex[PointerIndex]])), 8, 240 - 16);
 						}
 						else
 						{
@@ -479,7 +479,7 @@ namespace form
 
 							lg.DrawString("どこまで敷きますか", 8, 240 - 16);
 
-							if (buildCost * KentikuHiyou[(int)(KentikuPointIndex[PointerIndex])] <= Shikin)
+							if (buildCost * KentikuHiyou[KentikuPointIndex[PointerIndex]] <= Shikin)
 							{
 								lg.SetColor(0, 36, 170);
 							}
@@ -487,7 +487,7 @@ namespace form
 							{
 								lg.SetColor(205, 26, 39);
 							}
-							s = MyFormBase.LT("費用 <0>", YEN(buildCost * KentikuHiyou[(int)(KentikuPointIndex[PointerIndex])]));
+							s = MyFormBase.LT("費用 <0>", YEN(buildCost * KentikuHiyou[KentikuPointIndex[PointerIndex]]));
 							lg.DrawString(s, (int)(232 * baseScale), 240 - 16, 4);
 
 						}
@@ -586,15 +586,15 @@ namespace form
 						if (PointX >= 2 && PointY >= 2 && PointX < MapMaxX - 2 && PointY < MapMaxY - 2)
 						{
 							int neda = MapNedan(PointX, PointY);
-							if (KentikuKatati[(int)(KentikuPointIndex[PointerIndex])] == 1)
+							if (KentikuKatati[KentikuPointIndex[PointerIndex]] == 1)
 							{
 								neda += MapNedan(PointX - 1, PointY);
 							}
-							else if (KentikuKatati[(int)(KentikuPointIndex[PointerIndex])] == 2)
+							else if (KentikuKatati[KentikuPointIndex[PointerIndex]] == 2)
 							{
 								neda += MapNedan(PointX, PointY - 1);
 							}
-							else if (KentikuKatati[(int)(KentikuPointIndex[PointerIndex])] == 3)
+							else if (KentikuKatati[KentikuPointIndex[PointerIndex]] == 3)
 							{
 								neda += MapNedan(PointX, PointY - 1);
 								neda += MapNedan(PointX - 1, PointY);
@@ -604,7 +604,7 @@ namespace form
 							int rg = CheckBuild();
 
 							lg.DrawString(MyFormBase.LT("場所(<0>,<1>)" , "" + PointX + "\t" + PointY), 8, 240 - 16);
-							if (KentikuHiyou[(int)(KentikuPointIndex[PointerIndex])] + neda <= Shikin && rg == 0)
+							if (KentikuHiyou[KentikuPointIndex[PointerIndex]] + neda <= Shikin && rg == 0)
 							{
 								lg.SetColor(0, 36, 170);
 							}
@@ -612,7 +612,7 @@ namespace form
 							{
 								lg.SetColor(205, 26, 39);
 							}
-							s = MyFormBase.LT("計 <0>", YEN(neda + KentikuHiyou[(int)(KentikuPointIndex[PointerIndex])])) + "";
+							s = MyFormBase.LT("計 <0>", YEN(neda + KentikuHiyou[KentikuPointIndex[PointerIndex]])) + "";
 
 							lg.DrawString(s, (int)(232 * baseScale), 240 - 16, 4);
 
@@ -694,14 +694,14 @@ namespace form
 						lg.DrawImage(imgMain, PosX - 16 + 32 - 16, yy, 56, 195, 16, 18);
 						lg.DrawImage(imgMain, PosX - 2, yy + 16, 72, 195, 5, 5);
 
-						DrawYen(lg, 151 + 34 * i, yy + 4, (int)ReportPoint[i], 2, -1);
+						DrawYen(lg, 151 + 34 * i, yy + 4, ReportPoint[i], 2, -1);
 					}
 					lg.ClearClip();
 				}
 				else
 				{
-					DrawHuman(lg, 14, PosY - 20, 0, (int)SeifukuKigae[0][0], xx);
-					DrawHuman(lg, 34, PosY - 20, 35, (int)SeifukuKigae[1][0], xx);
+					DrawHuman(lg, 14, PosY - 20, 0, SeifukuKigae[0][0], xx);
+					DrawHuman(lg, 34, PosY - 20, 35, SeifukuKigae[1][0], xx);
 
 					lg.SetClip(54, 0, 176, 240);
 

@@ -118,7 +118,7 @@ namespace form
                 if (DM_On[0] == 1)
                 {
                     g.SetColor(30, 30, 255);
-                    g.DrawString((long)FormManager.GetInstance().GetFps(), 5, 25);
+                    g.DrawString(FormManager.GetInstance().GetFps(), 5, 25);
                 }
                 if (DM_On[1] == 1)
                 {
