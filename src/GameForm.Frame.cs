@@ -53,7 +53,7 @@ namespace form
             }
             return true;
         }
-        private bool _update(int frameCount)
+        private bool _update(int frameIndex)
         {
             // ゲームの高さ・幅（対象dpi接続によって可変）
             VIEW_W = view_.GetGameWidth();
@@ -77,7 +77,7 @@ namespace form
             try
             {
                 // ゲームのメイン処理
-                MainProcess(frameCount);
+                MainProcess(frameIndex);
             }
             catch (System.Exception ex)
             {
