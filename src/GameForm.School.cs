@@ -172,17 +172,17 @@ namespace form
 		/// <summary>
 		/// ゲームのメイン処理 (1回分). 入力はフレームの最初の回だけ.
 		/// </summary>
-		public void MainProcess(int frameCount)
+		public void MainProcess(int frameIndex)
 		{
 			int i;
 			KeyAnimeT++;
-			if (frameCount == 0 && ModeForm == 0 && ModeMenu == 0)
+			if (frameIndex == 0 && ModeForm == 0 && ModeMenu == 0)
 			{
 				FieldKey();
 				SlideCamera();
 			}
 			// 表示の時間は描画1回に1つ減らす
-			for (i = 0; i < MessageTime.Length && frameCount == 0; i++)
+			for (i = 0; i < MessageTime.Length && frameIndex == 0; i++)
 			{
 				if (MessageTime[i] > 0)
 				{
@@ -193,11 +193,11 @@ namespace form
 					MessageAnime[i] = 0;
 				}
 			}
-			if (TimeBarTime > 0 && frameCount == 0)
+			if (TimeBarTime > 0 && frameIndex == 0)
 			{
 				TimeBarTime--;
 			}
-			if (ReportTime > 0 && frameCount == 0)
+			if (ReportTime > 0 && frameIndex == 0)
 			{
 				ReportTime--;
 			}
@@ -244,7 +244,7 @@ namespace form
 				KentikuX2 = PointX;
 				KentikuY2 = PointY;
 			}
-			if (frameCount == 0)
+			if (frameIndex == 0)
 			{
 				DrawField();
 			}
