@@ -66,18 +66,18 @@ namespace form {
 			if( state_ == STATE_MAIN ) {
 				int itemNum = 0;
 				if( select_ == itemNum++ ) {
-					if( canvas_.CheckKeyRepeat( 65536 ) ) {
+					if( canvas_.CheckKeyRepeat( Canvas.KEY_LEFT ) ) {
 						apdat_.save_.lngs[0] -= 10000;
 					}
-					if( canvas_.CheckKeyRepeat( 262144 ) ) {
+					if( canvas_.CheckKeyRepeat( Canvas.KEY_RIGHT ) ) {
 						apdat_.save_.lngs[0] += 10000;
 					}
 				}
 
-				if( canvas_.CheckKeyRepeat(131072) ) {
+				if( canvas_.CheckKeyRepeat(Canvas.KEY_UP) ) {
 					select_	= (select_ + itemNum -1) % (itemNum);
 				}
-				if( canvas_.CheckKeyRepeat(524288) ) {
+				if( canvas_.CheckKeyRepeat(Canvas.KEY_DOWN) ) {
 					select_	= (select_ + itemNum +1) % (itemNum);
 				}
 
