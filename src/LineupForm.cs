@@ -19,19 +19,19 @@ namespace form
         private const int STATE_SELECT  = 0;
         private const int STATE_DIALOG  = 1;
 
-        private const int KEY_SELECT = 1048576;
-        private const int KEY_PREV   = 131072;
-        private const int KEY_NEXT   = 524288;
+        private const int KEY_SELECT = Canvas.KEY_FIRE;
+        private const int KEY_PREV   = Canvas.KEY_UP;
+        private const int KEY_NEXT   = Canvas.KEY_DOWN;
 
         private const int LABEL_OK   = 0;
         private const int LABEL_BACK = 3;
 
         private const int TOUCH_SELECT = 131072;
         private const int TOUCH_SCROLL = 262144;
-        private const int TOUCH_FLAG_NOCHECK = 64;
+        private const int TOUCH_FLAG_NOCHECK = TouchOption.FLAG_NOCHECK;
 
         private const int APPLI_TYPE_IPHONE = 2;
-        private const int DRAW_HCENTER = 2;
+        private const int DRAW_HCENTER = Graphics.HCENTER;
 
         internal static readonly string[] FILENAMES = { "lineup_window.png", "lineup_parts.png" };
         internal static readonly int[] IMAGE_WIDTH = { 320, 512 }; 
