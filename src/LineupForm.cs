@@ -177,15 +177,15 @@ namespace form
 
         public override void Draw(Graphics g) {
             base.Draw(g);
-            int a = g.GetFont(null).GetSize();
-            float b = g.GetScale();
+            int fontSize = g.GetFont(null).GetSize();
+            float scale = g.GetScale();
             g.Screen(240, 240);
             g.Scale((240 * g.GetScale()) / 320.0f);
             try {
             Render(g);
             }finally{
-            g.GetFont(null).SetSize(a, true);
-            g.Scale(b);
+            g.GetFont(null).SetSize(fontSize, true);
+            g.Scale(scale);
             g.ClearRenderRect();            
             }
         }
