@@ -35,43 +35,39 @@ namespace form
 			this.loop_++;
 			this.pos_[0] = 2;
 			this.pos_[1] = 240;
-			bool flag = this.screenHeight_ > 240;
-			if (!flag)
+			bool tallScreen = this.screenHeight_ > 240;
+			if (!tallScreen)
 			{
 				this.pos_[1] = 24;
 			}
-			int num = global::bririlin.common.cfg.Config.drawImageCount_;
-			int num2 = global::bririlin.common.cfg.Config.drawStringCount_;
-			int num3 = global::bririlin.common.cfg.Config.drawShapeCount_;
-			int num4 = global::bririlin.common.cfg.Config.drawImageArea_;
-			int num5 = global::bririlin.common.cfg.Config.drawSourceImageArea_;
-			if (flag)
+			int imageCount = global::bririlin.common.cfg.Config.drawImageCount_;
+			if (tallScreen)
 			{
 				g.SetColor(255, 255, 255);
 				if (this.mode_ == 0)
 				{
 					g.SetColor(0, 0, 0);
 				}
-				g.FillRect(0f, (float)this.pos_[1], (float)this.screenWidth_, 20f);
+				g.FillRect(0f, this.pos_[1], this.screenWidth_, 20f);
 			}
 			if (this.mode_ == 0)
 			{
 				return;
 			}
-			FormManager instance = FormManager.GetInstance();
-			int fps = instance.GetFps();
-			this.DrawInfo(g, (long)fps, this.pos_, 21, Graphics.GetColorOfRGB(0, 0, 0), false, "FPS");
-			if (flag)
+			FormManager formManager = FormManager.GetInstance();
+			int fps = formManager.GetFps();
+			this.DrawInfo(g, fps, this.pos_, 21, Graphics.GetColorOfRGB(0, 0, 0), false, "FPS");
+			if (tallScreen)
 			{
 				this.DrawInfo(g, this.runtime_.FreeMemory() / 1024L, this.pos_, 42, Graphics.GetColorOfRGB(0, 0, 0), false, "HEAP");
 			}
-			if (flag)
+			if (tallScreen)
 			{
-				this.DrawInfo(g, (long)num, this.pos_, 28, Graphics.GetColorOfRGB(0, 0, 255), false, "icnt");
+				this.DrawInfo(g, imageCount, this.pos_, 28, Graphics.GetColorOfRGB(0, 0, 255), false, "icnt");
 			}
-			if (flag)
+			if (tallScreen)
 			{
-				this.DrawInfo(g, (long)(global::bririlin.common.cfg.Config.createImageArea_ / 57600), this.pos_, 49, Graphics.GetColorOfRGB(255, 0, 0), true, "imake");
+				this.DrawInfo(g, global::bririlin.common.cfg.Config.createImageArea_ / 57600, this.pos_, 49, Graphics.GetColorOfRGB(255, 0, 0), true, "imake");
 			}
 			this.DrawInfo(g, PrintForm.drawMSec_, this.pos_, 21, Graphics.GetColorOfRGB(0, 255, 255), false, "drw");
 			this.DrawInfo(g, PrintForm.updateMSec_, this.pos_, 21, Graphics.GetColorOfRGB(128, 128, 128), false, "upd");
@@ -175,8 +171,8 @@ namespace form
 		// ［描画］描画情報を表示
 		public void DrawInfo(Graphics g, long value, int[] pos, int w, int color, bool percent, string text)
 		{
-			bool flag = this.screenHeight_ > 240;
-			if (flag)
+			bool tallScreen = this.screenHeight_ > 240;
+			if (tallScreen)
 			{
 				g.SetColor(color);
 				g.DrawRect(pos[0] - 1, pos[1] + 3, w + 2 - 1, 13f);
@@ -190,7 +186,7 @@ namespace form
 			{
 				this.DrawNum(g, value, pos[0], pos[1] + 10, w, percent);
 			}
-			if (flag)
+			if (tallScreen)
 			{
 				pos[0] += w + 5;
 			}
