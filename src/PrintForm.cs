@@ -206,39 +206,39 @@ namespace form
 		// ［描画］数字を描画
 		public void DrawNum(Graphics g, long value, int x, int y, int w, bool percent)
 		{
-			int num = 4;
+			int sebIndex = 4;
 			if (percent)
 			{
-				string jstring = JString.ValueOf(value / 100L);
-				string src = global::bririlin.unity.util.StringUtil.FormatString(JString.ValueOf(value % 100L), 2, '0');
-				if (this.apdat_.resCom_ == null || this.apdat_.resCom_.seb == null || this.apdat_.resCom_.seb[num] == null)
+				string whole = JString.ValueOf(value / 100L);
+				string fraction = global::bririlin.unity.util.StringUtil.FormatString(JString.ValueOf(value % 100L), 2, '0');
+				if (this.apdat_.resCom_ == null || this.apdat_.resCom_.seb == null || this.apdat_.resCom_.seb[sebIndex] == null)
 				{
 					g.SetColor(Graphics.GetColorOfRGB(0, 0, 0));
-					g.DrawString(src, (float)(x + w), (float)y, 36);
+					g.DrawString(fraction, (float)(x + w), (float)y, 36);
 					if (value / 100L > 0L)
 					{
-						g.DrawString(jstring + ".", (float)(x + w - StringEx.Length(src) * 6), (float)y, 36);
+						g.DrawString(whole + ".", (float)(x + w - StringEx.Length(fraction) * 6), (float)y, 36);
 					}
 				}
 				else
 				{
-					this.apdat_.DrawNumImage(g, num, src, x + w - 1, y, 0, 36);
+					this.apdat_.DrawNumImage(g, sebIndex, fraction, x + w - 1, y, 0, 36);
 					if (value / 100L > 0L)
 					{
-						this.apdat_.DrawNumImage(g, num, jstring, x + w - 1 - StringEx.Length(src) * this.apdat_.resCom_.seb[num].GetSprite(0, 0)[4] - 6, y, 0, 36);
+						this.apdat_.DrawNumImage(g, sebIndex, whole, x + w - 1 - StringEx.Length(fraction) * this.apdat_.resCom_.seb[sebIndex].GetSprite(0, 0)[4] - 6, y, 0, 36);
 						g.SetColor(Graphics.GetColorOfRGB(64, 46, 64));
-						g.FillRect((float)(x + w - 1 - StringEx.Length(src) * this.apdat_.resCom_.seb[num].GetSprite(0, 0)[4] - 4), (float)(y + 3), 2f, 2f);
+						g.FillRect(x + w - 1 - StringEx.Length(fraction) * this.apdat_.resCom_.seb[sebIndex].GetSprite(0, 0)[4] - 4, y + 3, 2f, 2f);
 					}
 				}
 			}
-			else if (this.apdat_.resCom_ == null || this.apdat_.resCom_.seb == null || this.apdat_.resCom_.seb[num] == null)
+			else if (this.apdat_.resCom_ == null || this.apdat_.resCom_.seb == null || this.apdat_.resCom_.seb[sebIndex] == null)
 			{
 				g.SetColor(Graphics.GetColorOfRGB(0, 0, 0));
 				g.DrawString(JString.ValueOf(value), (float)(x + w), (float)y, 36);
 			}
 			else
 			{
-				this.apdat_.DrawNumImage(g, num, value, x + w - 1, y, 0, 36);
+				this.apdat_.DrawNumImage(g, sebIndex, value, x + w - 1, y, 0, 36);
 			}
 		}
 		
