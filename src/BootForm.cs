@@ -306,20 +306,20 @@ namespace form {
 			return true;
 		}
 
-		public void LoadBox(Graphics g, String str, int cnt, int num)
+		public void LoadBox(Graphics g, String str, int cnt, int max)
 		{
 			loop_ = (loop_+1)%int.MaxValue;
-			if(num > 0) {
+			if(max > 0) {
 				g.SetColor(Graphics.GetColorOfRGB(  0,102,102));
-				g.FillRect(  58, 130, ( (((int)cnt)*70)/((int)num)  ), 4);
+				g.FillRect(  58, 130, ( (cnt*70)/max  ), 4);
 				g.SetColor(Graphics.GetColorOfRGB(  0,212,142));
-				g.FillRect(  58, 129, ( (((int)cnt)*70)/((int)num)  ), 1);
+				g.FillRect(  58, 129, ( (cnt*70)/max  ), 1);
 				g.SetColor(Graphics.GetColorOfRGB(  0,233,154));
-				g.FillRect(  58, 130, ( (((int)cnt)*70)/((int)num)  ), 1);
+				g.FillRect(  58, 130, ( (cnt*70)/max  ), 1);
 				g.SetColor(Graphics.GetColorOfRGB(  0,249,170));
-				g.FillRect(  58, 131, ( (((int)cnt)*70)/((int)num)  ), 1);
+				g.FillRect(  58, 131, ( (cnt*70)/max  ), 1);
 				g.SetColor(Graphics.GetColorOfRGB( 20,255,204));
-				g.FillRect(  58, 132, ( (((int)cnt)*70)/((int)num)  ), 1);
+				g.FillRect(  58, 132, ( (cnt*70)/max  ), 1);
 			}
 //影
 			g.SetColor( Graphics.GetColorOfRGB( 154, 211, 223) );
