@@ -472,26 +472,26 @@ namespace form {
 			int gameId = GameDefines.GAME_ID;
 			try
 			{
-				string str = "&channel="+ThirdPartyPlatform.ChannelId;
+				string channel = "&channel="+ThirdPartyPlatform.ChannelId;
 				byte[] returnData = Http.Connect(cfg.MyConfig.URL_GETSELFSITE
-					+"pid="+gameId+str
+					+"pid="+gameId+channel
 					, null, false);
 				if(returnData == null)
 				{
 					return;
 				}
-				string str2 = System.Text.Encoding.UTF8.GetString(returnData);
-				if(System.Linq.Enumerable.Contains(str2, '@'))
+				string response = System.Text.Encoding.UTF8.GetString(returnData);
+				if(System.Linq.Enumerable.Contains(response, '@'))
 				{
-					string[] arr = str2.Split((new char[] { '@' }));
-					foreach(var str3 in arr)
+					string[] sites = response.Split((new char[] { '@' }));
+					foreach(var site in sites)
 					{
-						getInfo(str3);
+						getInfo(site);
 					}
 				}
-				else if(System.Linq.Enumerable.Contains(str2, '~'))
+				else if(System.Linq.Enumerable.Contains(response, '~'))
 				{
-					getInfo(str2);
+					getInfo(response);
 				}
 			}
 			catch(System.Exception ex)
