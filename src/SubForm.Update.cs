@@ -59,7 +59,7 @@ namespace form
             short[][] k = JTool.MakeArray<short[][]>(5, 2);
             GameForm.DrawBox(g, 17, 85, 219, 195);
 
-            GameView.AddTouch(g, TYPE_SAVE_MENU, 219, 86, 3, 107, 1 << 20, TouchOption.Create(1, 1, 0));
+            GameView.AddTouch(g, 12, 219, 86, 3, 107, 1 << 20, TouchOption.Create(1, 1, 0));
 
             g.SetColor(60, 100, 200);
             if (TMode == 0)
@@ -147,11 +147,11 @@ namespace form
                         {
                             if (GameForm.NinkiHenka[i % 4][i / 4] > 0)
                             {
-                                GameForm.DrawYen(g, 98 + i / 4 * 68, 128 + 18 * (i % 4) - TYPE_TEST, GameForm.NinkiHenka[i % 4][i / 4], 2, 1, 0);
+                                GameForm.DrawYen(g, 98 + i / 4 * 68, 128 + 18 * (i % 4) - 10, GameForm.NinkiHenka[i % 4][i / 4], 2, 1, 0);
                             }
                             else if (GameForm.NinkiHenka[i % 4][i / 4] < 0)
                             {
-                                GameForm.DrawYen(g, 98 + i / 4 * 68, 128 + 18 * (i % 4) - TYPE_TEST, GameForm.NinkiHenka[i % 4][i / 4], 2, 1, 1);
+                                GameForm.DrawYen(g, 98 + i / 4 * 68, 128 + 18 * (i % 4) - 10, GameForm.NinkiHenka[i % 4][i / 4], 2, 1, 1);
                             }
                         }
                     }
@@ -160,7 +160,7 @@ namespace form
                 {
                     o = 1;
                     int q = 0;
-                    g.SetClip(0, 128 + 18 * (i % 4) - TYPE_TEST, 240, 12);
+                    g.SetClip(0, 128 + 18 * (i % 4) - 10, 240, 12);
                     if (GameForm.NinkiHenka[i % 4][i / 4] > 0)
                     {
                         g.SetColor(30, 30, 255);
@@ -169,7 +169,7 @@ namespace form
                         {
                             q = 0;
                         }
-                        GameForm.DrawYen(g, 98 + i / 4 * 68, 128 + 18 * (i % 4) - TYPE_TEST + q, GameForm.SchoolNinki[i % 4][i / 4] +
+                        GameForm.DrawYen(g, 98 + i / 4 * 68, 128 + 18 * (i % 4) - 10 + q, GameForm.SchoolNinki[i % 4][i / 4] +
                             GameForm.NinkiHenka[i % 4][i / 4], 0, 1, 0);
                     }
                     else if (GameForm.NinkiHenka[i % 4][i / 4] < 0)
@@ -180,12 +180,12 @@ namespace form
                         {
                             q = 0;
                         }
-                        GameForm.DrawYen(g, 98 + i / 4 * 68, 128 + 18 * (i % 4) - TYPE_TEST + q, -(GameForm.SchoolNinki[i % 4][i / 4] +
+                        GameForm.DrawYen(g, 98 + i / 4 * 68, 128 + 18 * (i % 4) - 10 + q, -(GameForm.SchoolNinki[i % 4][i / 4] +
                             GameForm.NinkiHenka[i % 4][i / 4]), 0, 1, 1);
                     }
                     else
                     {
-                        GameForm.DrawYen(g, 98 + i / 4 * 68, 128 + 18 * (i % 4) - TYPE_TEST + q, GameForm.SchoolNinki[i % 4][i / 4] +
+                        GameForm.DrawYen(g, 98 + i / 4 * 68, 128 + 18 * (i % 4) - 10 + q, GameForm.SchoolNinki[i % 4][i / 4] +
                             GameForm.NinkiHenka[i % 4][i / 4], 0, 1, 1);
                     }
                     g.ClearClip();
@@ -286,12 +286,12 @@ namespace form
                 {
                     g.SetColor(60, 40, 10);
                 }
-                g.DrawString(LF("11,-3,+1"), T_Menu[i], tx + 10, ty + 1 + (20 * T_SizeY / 100) * i + TYPE_SAVE_MENU + 4 - TYPE_SAVE_MENU + 3);
+                g.DrawString(LF("11,-3,+1"), T_Menu[i], tx + 10, ty + 1 + (20 * T_SizeY / 100) * i + 12 + 4 - 12 + 3);
             }
 
             // カーソル
             canvas_.SetLinearFilterEnable(tempFilter);
-            g.DrawImage(GameForm.imgMain, tx - 52 + 120 - 73 + (Jp() ? 73 : 80) + (GameForm.KeyAnimeT / 3 % 2) + 1, ty + 1 + TStatusY * (20 * T_SizeY / 100) + 4, 66, 0, TITLE_HEIGHT, 10);
+            g.DrawImage(GameForm.imgMain, tx - 52 + 120 - 73 + (Jp() ? 73 : 80) + (GameForm.KeyAnimeT / 3 % 2) + 1, ty + 1 + TStatusY * (20 * T_SizeY / 100) + 4, 66, 0, 16, 10);
             g.SetOrigin(ox, oy);
         }
 
@@ -722,7 +722,7 @@ namespace form
                 {
                     T_Count++;
                 }
-                if (T_Count > 1 && GameForm.ModeForm != TITLE_HEIGHT)
+                if (T_Count > 1 && GameForm.ModeForm != 16)
                 {
                     canvas_.ClearKeyBuffer();
                 }

@@ -89,15 +89,15 @@ namespace form
             // ダイアログのサンプル
             else if (type_ == TYPE_TEST) {
                 GameForm.KeyAnimeT++;
-                GameForm.DrawWindow(g, 220, 170, TYPE_TEST2, "ダイアログ " + (GameForm.FormX + 1));
+                GameForm.DrawWindow(g, 220, 170, 11, "ダイアログ " + (GameForm.FormX + 1));
                 if (Active()) {
-                    GameView.AddTouch(g, 1, 34 - frame_ % 20 / 5, 54, apdat_.resCom_.seb[0], 3, TITLE_HEIGHT);
+                    GameView.AddTouch(g, 1, 34 - frame_ % 20 / 5, 54, apdat_.resCom_.seb[0], 3, 16);
                     GameView.AddTouch(g, 1, 203 + frame_ % 20 / 5, 54, apdat_.resCom_.seb[0], 1, 18);
                 }
                 
 				GameForm.DrawBox(g, 17, 85, 219, 195);
                 g.SetColor(159, 189, 255);
-                g.FillRect(24, 106 + TITLE_HEIGHT * GameForm.StatusY - 13, 189, 14);
+                g.FillRect(24, 106 + 16 * GameForm.StatusY - 13, 189, 14);
 
                 //List[]を使ってスクロールさせます。
                 if ( GameForm.StatusY != select_ - scrollValue_ || GameForm.FormY != scrollValue_) {
@@ -107,18 +107,18 @@ namespace form
 				g.SetColor(30, 30, 30);
                 for (int i1 = 0 ; i1 < 6 ; i1++) {
                     if (GameForm.FormY + i1 < GameForm.ListMax) {
-						g.DrawString("リスト " + GameForm.List[GameForm.FormY + i1], 28, 106 + TITLE_HEIGHT * i1 - TYPE_SAVE_MENU);
-                        GameView.AddTouch(g, TYPE_TEST2, 24, 106 + TITLE_HEIGHT * i1 - 13 - 2, 189, TITLE_HEIGHT, 131072 | scrollValue_ + i1, TouchOption.Create(TITLE_HEIGHT).Margin(20, 20, 0, 0));
+						g.DrawString("リスト " + GameForm.List[GameForm.FormY + i1], 28, 106 + 16 * i1 - 12);
+                        GameView.AddTouch(g, 11, 24, 106 + 16 * i1 - 13 - 2, 189, 16, 131072 | scrollValue_ + i1, TouchOption.Create(16).Margin(20, 20, 0, 0));
                     }
                 }
-                GameView.AddTouch(g, TYPE_SAVE_MENU, 219, 86, 3, 107 , 262144, TouchOption.Create(GameForm.ListMax, 6, 131072));
+                GameView.AddTouch(g, 12, 219, 86, 3, 107 , 262144, TouchOption.Create(GameForm.ListMax, 6, 131072));
 			}
             // TEST2 ダイアログ２のサンプル
             else if (type_ == TYPE_TEST2) {
                 GameForm.KeyAnimeT++;
-                GameForm.DrawWindow(g, 220, 170, TYPE_TEST2, "ダイアログ弐 " + (GameForm.FormX + 1));
+                GameForm.DrawWindow(g, 220, 170, 11, "ダイアログ弐 " + (GameForm.FormX + 1));
                 if (Active()) {
-                    GameView.AddTouch(g, 1, 34 - frame_ % 20 / 5, 54, apdat_.resCom_.seb[0], 3, TITLE_HEIGHT);
+                    GameView.AddTouch(g, 1, 34 - frame_ % 20 / 5, 54, apdat_.resCom_.seb[0], 3, 16);
                     GameView.AddTouch(g, 1, 203 + frame_ % 20 / 5, 54, apdat_.resCom_.seb[0], 1, 18);
                 }
                 //List[]を使ってスクロールさせます。
@@ -130,7 +130,7 @@ namespace form
 				GameForm.DrawBox(g, 17, 85, 219, 195);
                 if (GameForm.FormY == 0) {
                     g.SetColor(159, 189, 255);
-                    g.FillRect(80, 120 + TITLE_HEIGHT * GameForm.StatusY - 1, 130, 14);
+                    g.FillRect(80, 120 + 16 * GameForm.StatusY - 1, 130, 14);
                     if ( GameForm.StatusY != select_ - scrollValue_ || GameForm.FormY != scrollValue_) {
                         scrollValue_ = GameForm.FormY;
                         select_ = GameForm.StatusY + scrollValue_;
@@ -143,32 +143,32 @@ namespace form
                     g.FillRect(100, 123, 20, 20);
                     GameView.AddTouch(g, 28, 100 - GameForm.KeyAnimeT / 4 % 3, 123, 20, 20, 131073, TouchOption.Create(4).ExtendValues(65552));
 
-                    GameView.AddTouch(g, 27, 180 + GameForm.KeyAnimeT / 4 % 3, 123, 60, 36, 131073, TouchOption.Create(4).ExtendValues(65554).Margin(TYPE_TEST, 50 , 0, 0));
+                    GameView.AddTouch(g, 27, 180 + GameForm.KeyAnimeT / 4 % 3, 123, 60, 36, 131073, TouchOption.Create(4).ExtendValues(65554).Margin(10, 50 , 0, 0));
 
                     GameView.AddTouch(g, 28, 100 - GameForm.KeyAnimeT / 4 % 3, 139, 60, 36, 131074, TouchOption.Create(4).ExtendValues(65552).Margin(50, -10, 0, 0));
 
-                    GameView.AddTouch(g, 27, 180 + GameForm.KeyAnimeT / 4 % 3, 139, 60, 36, 131074, TouchOption.Create(4).ExtendValues(65554).Margin(TYPE_TEST, 50 , 0, 0));
+                    GameView.AddTouch(g, 27, 180 + GameForm.KeyAnimeT / 4 % 3, 139, 60, 36, 131074, TouchOption.Create(4).ExtendValues(65554).Margin(10, 50 , 0, 0));
                 } else {
                     g.SetColor(159, 189, 255);
                     if (GameForm.StatusY <= 1) {
-                        g.FillRect(70, 90 + TITLE_HEIGHT * GameForm.StatusY - 1, 100, 14);
+                        g.FillRect(70, 90 + 16 * GameForm.StatusY - 1, 100, 14);
                     } else {
-                        g.FillRect(70, 110 + TITLE_HEIGHT * GameForm.StatusY - 1, 100, 14);
+                        g.FillRect(70, 110 + 16 * GameForm.StatusY - 1, 100, 14);
                     }
 					g.SetColor(30, 30, 30);
 					g.DrawString("二ページ 1", 120, 90, 2);
 					g.DrawString("二ページ 2", 120, 90 + 16, 2);
 					g.DrawString("二ページ 3", 120, 142, 2);
 					g.DrawString("二ページ 4", 120, 158, 2);
-                    GameView.AddTouch(g, TYPE_TEST2, 24, 90 - 2, 189, TITLE_HEIGHT, 131072 | scrollValue_, TouchOption.Create(TITLE_HEIGHT).Margin(20, 20, 0, 0));
+                    GameView.AddTouch(g, 11, 24, 90 - 2, 189, 16, 131072 | scrollValue_, TouchOption.Create(16).Margin(20, 20, 0, 0));
                     
-                    GameView.AddTouch(g, 2, 24, 88 + 16 , 189, TITLE_HEIGHT, 131072 | scrollValue_ + 1, TouchOption.Create(TITLE_HEIGHT).Margin(20, 20, 0, 0));
+                    GameView.AddTouch(g, 2, 24, 88 + 16 , 189, 16, 131072 | scrollValue_ + 1, TouchOption.Create(16).Margin(20, 20, 0, 0));
                     
-                    GameView.AddTouch(g, 3, 24, 140, 189, TITLE_HEIGHT, 131072 | scrollValue_ + 2, TouchOption.Create(TITLE_HEIGHT).Margin(20, 20, 0, 0));
+                    GameView.AddTouch(g, 3, 24, 140, 189, 16, 131072 | scrollValue_ + 2, TouchOption.Create(16).Margin(20, 20, 0, 0));
                     
-                    GameView.AddTouch(g, 3, 24, 156, 189, TITLE_HEIGHT, 131072 | scrollValue_ + 3, TouchOption.Create(TITLE_HEIGHT));
+                    GameView.AddTouch(g, 3, 24, 156, 189, 16, 131072 | scrollValue_ + 3, TouchOption.Create(16));
                 }
-                GameView.AddTouch(g, TYPE_SAVE_MENU, 219, 86, 3, 107 , 262144, TouchOption.Create(2, 1, 131072));
+                GameView.AddTouch(g, 12, 219, 86, 3, 107 , 262144, TouchOption.Create(2, 1, 131072));
 			} 
             // 遊び方
             else if (type_ == 6) {
@@ -210,8 +210,8 @@ namespace form
 						
                         GameView.AddTouch(4, 22, TouchOption.Create(2));
                         for (int i1 = 0 ; i1 < s1.Length ; i1++) {
-                            g.DrawScaledImage(GameForm.imgMain, x + 1 * r / 100, y + 20 * r / 100 * i1, 56 * r / 100 * GameForm.MenuTime[0] / 3, 20 * r / 100 * GameForm.MenuTime[0] / 3, 0, TYPE_TEST, 56 * GameForm.MenuTime[0] / 3, 20 * GameForm.MenuTime[0] / 3);
-                            g.DrawScaledImage(GameForm.imgMain, x + 56 * r / 100, y + 20 * r / 100 * i1, 6 * r / 100 * GameForm.MenuTime[0] / 3, 20 * r / 100 * GameForm.MenuTime[0] / 3, 67, TYPE_TEST, 6 * GameForm.MenuTime[0] / 3, 20 * GameForm.MenuTime[0] / 3);
+                            g.DrawScaledImage(GameForm.imgMain, x + 1 * r / 100, y + 20 * r / 100 * i1, 56 * r / 100 * GameForm.MenuTime[0] / 3, 20 * r / 100 * GameForm.MenuTime[0] / 3, 0, 10, 56 * GameForm.MenuTime[0] / 3, 20 * GameForm.MenuTime[0] / 3);
+                            g.DrawScaledImage(GameForm.imgMain, x + 56 * r / 100, y + 20 * r / 100 * i1, 6 * r / 100 * GameForm.MenuTime[0] / 3, 20 * r / 100 * GameForm.MenuTime[0] / 3, 67, 10, 6 * GameForm.MenuTime[0] / 3, 20 * GameForm.MenuTime[0] / 3);
                             GameView.AddTouch(g, 8, x + 1 * r / 100, y + 20 * r / 100 * i1, 56 * r / 100, 20 * r / 100, 786432 | i1 );
 						}
                         TSubMenuX = x + 60 * r / 100 + 2;
@@ -220,22 +220,22 @@ namespace form
                         g.DrawScaledImage(GameForm.imgMain, x + 1 * r / 100, y + 20 * r / 100 * GameForm.MenuSubY, 55 * r / 100, 20 * r / 100, 0, 30, 55, 20);
                         g.DrawScaledImage(GameForm.imgMain, x + 56 * r / 100 , y + 20 * r / 100 * GameForm.MenuSubY, 5 * r / 100, 20 * r / 100, 67, 30, 5, 20);
                         for (int i1 = 0 ; i1 < s1.Length ; i1++) {
-                            g.DrawScaledImage(GameForm.imgMain, x + 4, y + 3 + 20 * r / 100 * i1, 19 * r / 100, TITLE_HEIGHT * r / 100, 0 + 19 * i1, 68, 19, TITLE_HEIGHT);
+                            g.DrawScaledImage(GameForm.imgMain, x + 4, y + 3 + 20 * r / 100 * i1, 19 * r / 100, 16 * r / 100, 0 + 19 * i1, 68, 19, 16);
                             if (GameForm.MenuSubY == i1) {
                                 g.SetColor(242, 241, 239);
                             } else {
-                                g.SetColor(60, 40, TYPE_TEST);
+                                g.SetColor(60, 40, 10);
                             }
-                            g.DrawString(LF("11,+12,,2"), s1[i1], x + 41, y + 20 + 20 * r / 100 * i1 - TYPE_SAVE_MENU);
+                            g.DrawString(LF("11,+12,,2"), s1[i1], x + 41, y + 20 + 20 * r / 100 * i1 - 12);
                             if (GameForm.MenuNew[i1] == 1) {
-                                g.DrawImage(GameForm.imgMain, x + 6, y + 24 + 20 * r / 100 * i1 - TYPE_TEST2, 73, 157, 19, TYPE_TEST);
+                                g.DrawImage(GameForm.imgMain, x + 6, y + 24 + 20 * r / 100 * i1 - 11, 73, 157, 19, 10);
                             }
 						}
 						
                         canvas_.SetLinearFilterEnable(apdat_.save_.ints[3] == 1);
                         if (GameForm.ModeForm == 0) {
                             g.DrawImage(GameForm.imgMain, x + 40 * r / 100 + GameForm.KeyAnimeT / 6 % 2 + 17, 
-											y + 8 + 20 * r / 100 * GameForm.MenuSubY, 66, 0, TITLE_HEIGHT, TYPE_TEST);
+											y + 8 + 20 * r / 100 * GameForm.MenuSubY, 66, 0, 16, 10);
                             if (GameForm.ZyugyoZikkoIndex >= 0) {
                                 i0 = 6;
                                 j0 = view_.GetGameHeight() - 50;
@@ -290,13 +290,13 @@ namespace form
                                 g.FillRect(i0 + 2 + 1, j0 + 2 + 1, 144, 16);
                                 g.DrawImage(GameForm.imgMain, i0 + 3 + 1, j0 + 3 + 1, 0, 52, 71, 15);
                                 g.DrawImage(GameForm.imgMain, i0 + 3 + 71 + 1, j0 + 3 + 1, 0, 52, 72, 15);
-                               	g.DrawImage(GameForm.imgBill[TITLE_HEIGHT], i0 + TYPE_TEST + 1 - 2, j0 + 5 + TYPE_SAVE_MENU - 17,
-                                                                     20 * (GameForm.BukatuIcon[bukatu] % TYPE_TEST),
-                                                                     20 * (GameForm.BukatuIcon[bukatu] / TYPE_TEST),
+                               	g.DrawImage(GameForm.imgBill[16], i0 + 10 + 1 - 2, j0 + 5 + 12 - 17,
+                                                                     20 * (GameForm.BukatuIcon[bukatu] % 10),
+                                                                     20 * (GameForm.BukatuIcon[bukatu] / 10),
                                                                      20, 20);
                                 g.SetColor(51, 26, 89);
 		                        g.DrawString(LF("10,-2,+2"), LT("<0> 遠征中", LT(GameForm.BukatuName[bukatu])),
-                                        i0 + TYPE_TEST + 1 + 20 + 4, j0 + 5);
+                                        i0 + 10 + 1 + 20 + 4, j0 + 5);
                                 ofsy += 26;
                             }
                             if (GameForm.ItemMakeNow > 0) {
@@ -318,7 +318,7 @@ namespace form
                                 g.DrawImage(GameForm.imgMain, i0 + 3 + 71 + 1, j0 + 3 + 1, 0, 52, 72, 15);
                                 g.SetColor(51, 26, 89);
 		                        g.DrawString(LF("11,-2,+1"), LT("<0>の制作", LT(GameForm.ItemName[GameForm.ItemMakeIndex])),
-                                        i0 + TYPE_TEST + 1, j0 + 5);
+                                        i0 + 10 + 1, j0 + 5);
 		                        g.DrawString(LF("11,,+1"), (GameForm.ItemMakeNow * 100 / GameForm.ItemMakeMax) + "%", i0 + 140, j0 + 5, 4);
                                 ofsy += 26;
                             }
@@ -341,9 +341,9 @@ namespace form
                                 g.DrawImage(GameForm.imgMain, i0 + 3 + 71 + 1, j0 + 3 + 1, 0, 52, 72, 15);
                                 g.SetColor(51, 26, 89);
 		                        g.DrawString(LF("11,-2,+1"), GameForm.KenkyuName(GameForm.KenkyuMode, GameForm.KenkyuIndex),
-                                        i0 + TYPE_TEST + 1, j0 + 5);
+                                        i0 + 10 + 1, j0 + 5);
 		                        g.DrawString(LF("11,+2,+1"), (GameForm.KenkyuNow * 100 / GameForm.KenkyuMax) + "%", i0 + 140, j0 + 5, 4);
-		                        GameForm.DrawGariben(g, i0 + 112, j0 - TITLE_HEIGHT, GameForm.FormTime / 3);
+		                        GameForm.DrawGariben(g, i0 + 112, j0 - 16, GameForm.FormTime / 3);
                                 ofsy += 26;
                             }
                         }
@@ -414,18 +414,18 @@ namespace form
                                         (cx + 1)* GameForm.MenuTime[1] / 3,
                                         (cy + 1)* GameForm.MenuTime[1] / 3);
                             if (GameForm.ListMax > GameForm.FormPageNow * 2 + i1) {
-				                GameView.AddTouch(g, TYPE_TEST2, x + 3 + (cx + 5) * (i1 % 2),
+				                GameView.AddTouch(g, 11, x + 3 + (cx + 5) * (i1 % 2),
 						                     y + 22 + 1 + (cy + 4) * (i1 / 2),
                                                 cx + 4, cy + 3,
 								                    131072 | scrollValue_ * 2 + i1,
-						                    TouchOption.Create(TITLE_HEIGHT).Margin(0,0,0,0));
+						                    TouchOption.Create(16).Margin(0,0,0,0));
                                 g.SetClip(x + 3 + 2 + (cx + 5) * (i1 % 2),
                                          y + 22 + 3 + (cy + 4) * (i1 / 2),
                                         cx * GameForm.MenuTime[1] / 3,
                                         cy * GameForm.MenuTime[1] / 3);
                                 if (GameForm.KentikuGraph[GameForm.List[GameForm.FormPageNow * 2 + i1]] >= 0) {
                                     GameForm.DrawBillSample(g, x + 3 + 2 + (cx + 5) * (i1 % 2) + 2 - GameForm.KentikuZX[GameForm.List[GameForm.FormPageNow * 2 + i1]],
-                                             y + 22 + 3 + (cy + 4) * (i1 / 2) + TYPE_SAVE_MENU + 8 - GameForm.KentikuZY[GameForm.List[GameForm.FormPageNow * 2 + i1]],
+                                             y + 22 + 3 + (cy + 4) * (i1 / 2) + 12 + 8 - GameForm.KentikuZY[GameForm.List[GameForm.FormPageNow * 2 + i1]],
                                             GameForm.List[GameForm.FormPageNow * 2 + i1]);
 				                } 
                                 else if (GameForm.KentikuGraph[GameForm.List[GameForm.FormPageNow * 2 + i1]] == -1) {
@@ -506,19 +506,19 @@ namespace form
                                 else {
                                     g.SetColor(21, 26, 59);
                                     g.DrawString(GameForm.KentikuName[GameForm.List[GameForm.FormPageNow * 2 + i1]], x + 6 + (cx + 5) * (i1 % 2) + 6, 
-                                        y + 22 + 2 + (cy + 4) * (i1 / 2) + 30 - TYPE_SAVE_MENU);
+                                        y + 22 + 2 + (cy + 4) * (i1 / 2) + 30 - 12);
                                }
                                if (GameForm.KentikuPoint[GameForm.List[GameForm.FormPageNow * 2 + i1]] == 70) {
                                     g.DrawImage(GameForm.imgMain, x + 3 + 2 + 2 + (cx + 5) * (i1 % 2),
-                                            y + 22 + 3 + (cy + 4) * (i1 / 2) + 38 - 2, 43, 157, 29, TYPE_TEST2);
+                                            y + 22 + 3 + (cy + 4) * (i1 / 2) + 38 - 2, 43, 157, 29, 11);
                                }
                                if (GameForm.KentikuPoint[GameForm.List[GameForm.FormPageNow * 2 + i1]] == 71) {
                                     g.DrawImage(GameForm.imgMain, x + 3 + 2 + 2 + (cx + 5) * (i1 % 2),
-                                            y + 22 + 3 + (cy + 4) * (i1 / 2) + 38 - 2, 43, 168, 29, TYPE_TEST2);
+                                            y + 22 + 3 + (cy + 4) * (i1 / 2) + 38 - 2, 43, 168, 29, 11);
                                }
                                if (GameForm.KentikuPoint[GameForm.List[GameForm.FormPageNow * 2 + i1]] == 72) {
                                     g.DrawImage(GameForm.imgMain, x + 3 + 2 + 2 + (cx + 5) * (i1 % 2),
-                                            y + 22 + 3 + (cy + 4) * (i1 / 2) + 38 - 2, 43, 179, 29, TYPE_TEST2);
+                                            y + 22 + 3 + (cy + 4) * (i1 / 2) + 38 - 2, 43, 179, 29, 11);
                                }
                                 if (GameForm.KentikuBillMax[GameForm.List[GameForm.FormPageNow * 2 + i1]] >= 0) {
                                     int n0 = GameForm.KentikuBillMax[GameForm.List[GameForm.FormPageNow * 2 + i1]] - 
@@ -529,11 +529,11 @@ namespace form
                                 }
                                 if (GameForm.FormX >= 1 && GameForm.KaishaPListMax[GameForm.KentikuPoint[GameForm.List[GameForm.FormPageNow * 2 + i1]]] == 0) {
                                     g.DrawImage(GameForm.imgMain, x + 2 + 2 + 2 + (cx + 5) * (i1 % 2),
-                                            y + (cy + 4) * (i1 / 2) + 20 + 6, 73, 157, 19, TYPE_TEST);
+                                            y + (cy + 4) * (i1 / 2) + 20 + 6, 73, 157, 19, 10);
                                 }
                                 g.ClearClip();
                             } else {
-				                GameView.AddTouch(g, TYPE_TEST2, x + 3 + (cx + 5) * (i1 % 2),
+				                GameView.AddTouch(g, 11, x + 3 + (cx + 5) * (i1 % 2),
 						                     y + 22 + 1 + (cy + 4) * (i1 / 2),
                                                 cx + 4, cy + 3,
 								                        131072 | scrollValue_ * 2 + i1,
@@ -557,8 +557,8 @@ namespace form
                             1,
                             ((cy + 4) * 3 + 24 + 1 - 2) * GameForm.MenuTime[0] / 3 );
                     for (int i1 = 0 ; i1 < 3 ; i1++) {
-                        g.DrawImage(GameForm.imgMain, x + 2 + 48 * i1, y + 1, 0, TYPE_TEST, 41 * GameForm.MenuTime[1] / 3, 20 * GameForm.MenuTime[1] / 3);
-                        g.DrawImage(GameForm.imgMain, x + 2 + 41 + 48 * i1, y + 1, 68, TYPE_TEST, 5 * GameForm.MenuTime[1] / 3, 20 * GameForm.MenuTime[1] / 3);
+                        g.DrawImage(GameForm.imgMain, x + 2 + 48 * i1, y + 1, 0, 10, 41 * GameForm.MenuTime[1] / 3, 20 * GameForm.MenuTime[1] / 3);
+                        g.DrawImage(GameForm.imgMain, x + 2 + 41 + 48 * i1, y + 1, 68, 10, 5 * GameForm.MenuTime[1] / 3, 20 * GameForm.MenuTime[1] / 3);
 
                         GameView.AddTouch(g, 3, x + 2 + 48 * i1, y + 1, 45, 20, 5 * 65536 + i1, TouchOption.Create().Margin(2, 2, 30, 0));
                         g.SetColor(157, 101, 24);
@@ -571,23 +571,23 @@ namespace form
 
                     g.SetColor(58, 37, 6);
                     g.FillRect(x - 0 - 1, y - 0 + 21, (cx * 2 + 19 + 2) * GameForm.MenuTime[0] / 3,  2);
-                    g.SetColor(61, 40, TYPE_TEST);
+                    g.SetColor(61, 40, 10);
                     if (GameForm.FormX == 0) {
                         g.SetColor(242, 241, 239);
                     }
-                    g.DrawString("環境", x + 4 + 9 + TYPE_TEST2, y + 17 - TYPE_SAVE_MENU, 2);
-                    g.SetColor(61, 40, TYPE_TEST);
+                    g.DrawString("環境", x + 4 + 9 + 11, y + 17 - 12, 2);
+                    g.SetColor(61, 40, 10);
                     if (GameForm.FormX == 1) {
                         g.SetColor(242, 241, 239);
                     }
-                    g.DrawString("施設", x + 4 + 9 + 48 + TYPE_TEST2, y + 17 - TYPE_SAVE_MENU, 2);
-                    g.SetColor(61, 40, TYPE_TEST);
+                    g.DrawString("施設", x + 4 + 9 + 48 + 11, y + 17 - 12, 2);
+                    g.SetColor(61, 40, 10);
                     if (GameForm.FormX == 2) {
                         g.SetColor(242, 241, 239);
                     }
-                    g.DrawString("特殊", x + 4 + 9 + 96 + TYPE_TEST2, y + 17 - TYPE_SAVE_MENU, 2);
-                    GameView.AddTouch(g, 18, x - loopCounter_ % 20 / 5, y + TYPE_TEST, apdat_.resCom_.seb[0], 3, TITLE_HEIGHT, TouchOption.Create().Margin(20,  5, 20, 5));
-                    GameView.AddTouch(g, 18, x + 136 + 8 + loopCounter_ % 20 / 5, y + TYPE_TEST, apdat_.resCom_.seb[0], 1, 18, TouchOption.Create().Margin(5, 20, 20, 5));
+                    g.DrawString("特殊", x + 4 + 9 + 96 + 11, y + 17 - 12, 2);
+                    GameView.AddTouch(g, 18, x - loopCounter_ % 20 / 5, y + 10, apdat_.resCom_.seb[0], 3, 16, TouchOption.Create().Margin(20,  5, 20, 5));
+                    GameView.AddTouch(g, 18, x + 136 + 8 + loopCounter_ % 20 / 5, y + 10, apdat_.resCom_.seb[0], 1, 18, TouchOption.Create().Margin(5, 20, 20, 5));
 
 				    x0 = g.GetOriginX();
 				    y0 = g.GetOriginY();
@@ -597,9 +597,9 @@ namespace form
                     g.SetColor(51, 26, 89);
                     if (GameForm.ListMax > GameForm.FormPageNow * 2 + GameForm.StatusY * 2 + GameForm.StatusX) {
                         g.DrawString(GameForm.KentikuName[GameForm.List[GameForm.FormPageNow * 2 + GameForm.StatusY * 2 + GameForm.StatusX]],
-                                        view_.GetSideSoftWidth() + 8, view_.GetGameHeight() - 17 + 13 - TYPE_SAVE_MENU);
+                                        view_.GetSideSoftWidth() + 8, view_.GetGameHeight() - 17 + 13 - 12);
                         g.DrawString(YEN(GameForm.KentikuHiyou[GameForm.List[GameForm.FormPageNow * 2 + GameForm.StatusY * 2 + GameForm.StatusX]]),
-                                    view_.GetGameWidth() - view_.GetSideSoftWidth() - 8, view_.GetGameHeight() - 17 + 13 - TYPE_SAVE_MENU, 4);
+                                    view_.GetGameWidth() - view_.GetSideSoftWidth() - 8, view_.GetGameHeight() - 17 + 13 - 12, 4);
                     }
                     g.SetOrigin(x0, y0);
                     
@@ -609,12 +609,12 @@ namespace form
                     g.FillRect(x + (cx * 2 + 13) , y + 22 + 1 , 4 , 48 * 3 + 13);
                     g.SetColor(117, 53, 28);
                     g.FillRect(x + (cx * 2 + 13) , y + 22 + 2 , 3, 1);
-                    g.FillRect(x + (cx * 2 + 13) + 1, y + 22 + 2, 1, 48 * 3 + TYPE_TEST2);
-					g.FillRect(x + (cx * 2 + 13), y + 22 + 1 + (48 * 3 + TYPE_TEST2), 3, 1);
+                    g.FillRect(x + (cx * 2 + 13) + 1, y + 22 + 2, 1, 48 * 3 + 11);
+					g.FillRect(x + (cx * 2 + 13), y + 22 + 1 + (48 * 3 + 11), 3, 1);
                     g.SetColor(47, 35, 7);
-					g.FillRect(x + (cx * 2 + 13) , y + 22 + 2 + GameForm.FormPageNow * (48 * 3 + TYPE_TEST2) / (GameForm.FormPageMax + 1) , 3 , (48 * 3 + TYPE_TEST2) / (GameForm.FormPageMax + 1));
+					g.FillRect(x + (cx * 2 + 13) , y + 22 + 2 + GameForm.FormPageNow * (48 * 3 + 11) / (GameForm.FormPageMax + 1) , 3 , (48 * 3 + 11) / (GameForm.FormPageMax + 1));
                     g.SetColor(255, 227, 165);
-					g.FillRect(x + (cx * 2 + 13) + 1, y + 22 + 2 + GameForm.FormPageNow * (48 * 3 + TYPE_TEST2) / (GameForm.FormPageMax + 1) + 1, 1, (48 * 3 + TYPE_TEST2) / (GameForm.FormPageMax + 1) - 2);
+					g.FillRect(x + (cx * 2 + 13) + 1, y + 22 + 2 + GameForm.FormPageNow * (48 * 3 + 11) / (GameForm.FormPageMax + 1) + 1, 1, (48 * 3 + 11) / (GameForm.FormPageMax + 1) - 2);
 
                     if ( GameForm.StatusY * 2 + GameForm.StatusX != select_ - scrollValue_ * 2 || GameForm.FormPageNow != scrollValue_) {
                         scrollValue_ = GameForm.FormPageNow;
@@ -624,9 +624,9 @@ namespace form
                             3 , 48 * 3 + 13, 262144 , TouchOption.Create(GameForm.FormPageMax + 3, 3, 131072).Flag(2));
 
                     if (GameForm.FormY == 0) {
-					    g.DrawImage(GameForm.imgMain, x + 2 + 40 + 45 * GameForm.FormX + GameForm.KeyAnimeT / 4 % 3 , y - 4 + TYPE_SAVE_MENU, 66, 0, TITLE_HEIGHT, TYPE_TEST);
+					    g.DrawImage(GameForm.imgMain, x + 2 + 40 + 45 * GameForm.FormX + GameForm.KeyAnimeT / 4 % 3 , y - 4 + 12, 66, 0, 16, 10);
                     } else {
-					    g.DrawImage(GameForm.imgMain, x - 64 + 122 + 65 * GameForm.StatusX + GameForm.KeyAnimeT / 4 % 3 , y + 56 + (cy + 4) * GameForm.StatusY, 66, 0, TITLE_HEIGHT, TYPE_TEST);
+					    g.DrawImage(GameForm.imgMain, x - 64 + 122 + 65 * GameForm.StatusX + GameForm.KeyAnimeT / 4 % 3 , y + 56 + (cy + 4) * GameForm.StatusY, 66, 0, 16, 10);
                     }
 				}
                 if (GameForm.ModeForm == 6) {
@@ -643,8 +643,8 @@ namespace form
 
                     GameForm.DrawBox(g, 37, 55, 203, 202);
                     g.DrawImage(GameForm.imgMain, 40 - GameForm.KeyAnimeT / 4 % 3, 35, 20, 0, 4, 8);
-                    g.DrawImage(GameForm.imgMain, 196 + GameForm.KeyAnimeT / 4 % 3, 35, TITLE_HEIGHT, 0, 4, 8);
-                    GameView.AddTouch(g, 1, 40 - GameForm.KeyAnimeT / 4 % 3, 35 + 3, apdat_.resCom_.seb[0], 3, TITLE_HEIGHT);
+                    g.DrawImage(GameForm.imgMain, 196 + GameForm.KeyAnimeT / 4 % 3, 35, 16, 0, 4, 8);
+                    GameView.AddTouch(g, 1, 40 - GameForm.KeyAnimeT / 4 % 3, 35 + 3, apdat_.resCom_.seb[0], 3, 16);
                     GameView.AddTouch(g, 1, 196 + GameForm.KeyAnimeT / 4 % 3, 35 + 3, apdat_.resCom_.seb[0], 1, 18);
                     GameView.AddTouch(2, TouchOption.Create(2));
                   	g.SetColor(0, 0, 60);
@@ -911,10 +911,10 @@ namespace form
                         for (int i12 = 0 ; i12 < 7 ; i12++) {
                             if (lines.Length > GameForm.HelpX * 7 + i12) {
 	                            g.DrawString(lines[GameForm.HelpX * 7 + i12], 
-                                        48, 67 + 12 + 18 * i12 - TYPE_SAVE_MENU);
+                                        48, 67 + 12 + 18 * i12 - 12);
                             } else {
                                 if (i12 == 0) {
-		                            g.DrawString("遊び方空欄", 48, 67 + 12 + 18 * i12 - TYPE_SAVE_MENU);
+		                            g.DrawString("遊び方空欄", 48, 67 + 12 + 18 * i12 - 12);
                                 }
                             }
                         }
