@@ -304,7 +304,7 @@ namespace form
 
         public override bool Resume()
         {
-            Log.Info("レジュームされました", (System.Exception)null); //$NON-NLS-1$
+            Log.Info("レジュームされました", null); //$NON-NLS-1$
             return base.Resume();
         }
 
@@ -700,7 +700,7 @@ namespace form
                         apdat_.PlayBgm(9);
                     }
                 }
-                else if (GameForm.ModeForm != 33)
+                else if (GameForm.ModeForm != MODE_MAP_SELECT)
                 {
                     apdat_.PlayBgm(GameForm.SoundBGM);
                 }
