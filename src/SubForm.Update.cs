@@ -73,43 +73,43 @@ namespace form
             g.DrawString("合計", 148, 70); //$NON-NLS-1$
 
             // 見込み
-            int l = 0;
+            int total = 0;
             for (i = 0; i < 8; i++)
             {
                 if (GameForm.FormUnload == 1 && TMode == 1)
                 {
-                    l += GameForm.SchoolNinki[i % 4][i / 4] + GameForm.NinkiHenka[i % 4][i / 4];
+                    total += GameForm.SchoolNinki[i % 4][i / 4] + GameForm.NinkiHenka[i % 4][i / 4];
                 }
                 else
                 {
-                    l += GameForm.SchoolNinki[i % 4][i / 4];
+                    total += GameForm.SchoolNinki[i % 4][i / 4];
                 }
             }
-            GameForm.DrawYen(g, 208, 72, l, 0, 1, 1);
+            GameForm.DrawYen(g, 208, 72, total, 0, 1, 1);
 
             g.SetColor(60, 100, 200);
             g.DrawString("昨年からの全体の伸び", 32, 198); //$NON-NLS-1$
-            int r = 0;
+            int growth = 0;
 
             if (GameForm.SchoolKakoNinki > 0)
             {
-                r = l * 100 / GameForm.SchoolKakoNinki - 100;
+                growth = total * 100 / GameForm.SchoolKakoNinki - 100;
             }
-            if (r > 0 && GameForm.SchoolKakoNinki > 0)
+            if (growth > 0 && GameForm.SchoolKakoNinki > 0)
             {
-                GameForm.DrawYen(g, 198, 200, l * 100 / GameForm.SchoolKakoNinki - 100, 2, 1, 0);
+                GameForm.DrawYen(g, 198, 200, total * 100 / GameForm.SchoolKakoNinki - 100, 2, 1, 0);
                 g.DrawImage(GameForm.imgMain, 199, 201, 213, 113, 9, 9);
             }
-            else if (r < 0 && GameForm.SchoolKakoNinki > 0)
+            else if (growth < 0 && GameForm.SchoolKakoNinki > 0)
             {
-                GameForm.DrawYen(g, 198, 200, l * 100 / GameForm.SchoolKakoNinki - 100, 2, 1, 1);
+                GameForm.DrawYen(g, 198, 200, total * 100 / GameForm.SchoolKakoNinki - 100, 2, 1, 1);
                 g.DrawImage(GameForm.imgMain, 199, 201, 222, 113, 9, 9);
             }
-            else if (r == 0)
+            else if (growth == 0)
             {
                 if (GameForm.SchoolKakoNinki == 0)
                 {
-                    GameForm.DrawYen(g, 208, 200, l, 2, 1, 0);
+                    GameForm.DrawYen(g, 208, 200, total, 2, 1, 0);
                 }
                 else
                 {
@@ -136,7 +136,7 @@ namespace form
             int o = 0;
             for (i = 0; i < 8; i++)
             {
-                int n = 0;
+                int ninki = 0;
 
                 if (GameForm.FormTime <= 43)
                 {
@@ -159,33 +159,33 @@ namespace form
                 else
                 {
                     o = 1;
-                    int q = 0;
+                    int slide = 0;
                     g.SetClip(0, 128 + 18 * (i % 4) - 10, 240, 12);
                     if (GameForm.NinkiHenka[i % 4][i / 4] > 0)
                     {
                         g.SetColor(30, 30, 255);
-                        q = 18 - (GameForm.FormTime - 43);
-                        if (q < 0)
+                        slide = 18 - (GameForm.FormTime - 43);
+                        if (slide < 0)
                         {
-                            q = 0;
+                            slide = 0;
                         }
-                        GameForm.DrawYen(g, 98 + i / 4 * 68, 128 + 18 * (i % 4) - 10 + q, GameForm.SchoolNinki[i % 4][i / 4] +
+                        GameForm.DrawYen(g, 98 + i / 4 * 68, 128 + 18 * (i % 4) - 10 + slide, GameForm.SchoolNinki[i % 4][i / 4] +
                             GameForm.NinkiHenka[i % 4][i / 4], 0, 1, 0);
                     }
                     else if (GameForm.NinkiHenka[i % 4][i / 4] < 0)
                     {
                         g.SetColor(255, 30, 30);
-                        q = -18 + (GameForm.FormTime - 43);
-                        if (q > 0)
+                        slide = -18 + (GameForm.FormTime - 43);
+                        if (slide > 0)
                         {
-                            q = 0;
+                            slide = 0;
                         }
-                        GameForm.DrawYen(g, 98 + i / 4 * 68, 128 + 18 * (i % 4) - 10 + q, -(GameForm.SchoolNinki[i % 4][i / 4] +
+                        GameForm.DrawYen(g, 98 + i / 4 * 68, 128 + 18 * (i % 4) - 10 + slide, -(GameForm.SchoolNinki[i % 4][i / 4] +
                             GameForm.NinkiHenka[i % 4][i / 4]), 0, 1, 1);
                     }
                     else
                     {
-                        GameForm.DrawYen(g, 98 + i / 4 * 68, 128 + 18 * (i % 4) - 10 + q, GameForm.SchoolNinki[i % 4][i / 4] +
+                        GameForm.DrawYen(g, 98 + i / 4 * 68, 128 + 18 * (i % 4) - 10 + slide, GameForm.SchoolNinki[i % 4][i / 4] +
                             GameForm.NinkiHenka[i % 4][i / 4], 0, 1, 1);
                     }
                     g.ClearClip();
@@ -194,35 +194,35 @@ namespace form
                 // ゲージ
                 if (GameForm.FormUnload == 1 && TMode == 1)
                 {
-                    n = GameForm.SchoolNinki[i % 4][i / 4] + GameForm.NinkiHenka[i % 4][i / 4];
+                    ninki = GameForm.SchoolNinki[i % 4][i / 4] + GameForm.NinkiHenka[i % 4][i / 4];
                 }
                 else
                 {
-                    n = GameForm.SchoolNinki[i % 4][i / 4];
+                    ninki = GameForm.SchoolNinki[i % 4][i / 4];
                 }
-                int m = 0;
+                int gauge = 0;
 
-                if (n < 300)
+                if (ninki < 300)
                 {
-                    m = 24 * n / 300;
+                    gauge = 24 * ninki / 300;
                 }
-                else if (n < 500)
+                else if (ninki < 500)
                 {
-                    m = 24 + 6 * (n - 300) / 200;
+                    gauge = 24 + 6 * (ninki - 300) / 200;
                 }
                 else
                 {
-                    m = 30 + 8 * (n - 500) / 499;
+                    gauge = 30 + 8 * (ninki - 500) / 499;
                 }
-                if (m == 0 && n > 0)
+                if (gauge == 0 && ninki > 0)
                 {
-                    m = 1;
+                    gauge = 1;
                 }
-                if (m > 0)
+                if (gauge > 0)
                 {
-                    g.DrawImage(GameForm.imgMain, 101 + i / 4 * 68, 128 + 18 * (i % 4) - 8, 131, 107, m, 8);
-                    g.DrawImage(GameForm.imgMain, 101 + i / 4 * 68, 128 + 18 * (i % 4) - 8, 131, 115, m, 8);
-                    g.DrawImage(GameForm.imgMain, 101 + i / 4 * 68 + m, 128 + 18 * (i % 4) - 8, 131, 107, 1, 8);
+                    g.DrawImage(GameForm.imgMain, 101 + i / 4 * 68, 128 + 18 * (i % 4) - 8, 131, 107, gauge, 8);
+                    g.DrawImage(GameForm.imgMain, 101 + i / 4 * 68, 128 + 18 * (i % 4) - 8, 131, 115, gauge, 8);
+                    g.DrawImage(GameForm.imgMain, 101 + i / 4 * 68 + gauge, 128 + 18 * (i % 4) - 8, 131, 107, 1, 8);
                 }
 
                 if (TMode == 1 && 18 - (GameForm.FormTime - 43) < -5)
