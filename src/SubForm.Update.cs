@@ -56,7 +56,6 @@ namespace form
         public void DrawNinki(Graphics g, int TMode)
         {
             int i;
-            short[][] k = JTool.MakeArray<short[][]>(5, 2);
             GameForm.DrawBox(g, 17, 85, 219, 195);
 
             GameView.AddTouch(g, 12, 219, 86, 3, 107, 1 << 20, TouchOption.Create(1, 1, 0));
