@@ -1,6 +1,5 @@
 namespace form
 {
-    using JTool = java.util.JTool;
 
     using cfg = bririlin.common.cfg.Config;
 
