@@ -259,12 +259,12 @@ namespace form
             if (state_ != STATE_SELECT) touch2.Flag(TOUCH_FLAG_NOCHECK);
             surface.GameView.AddTouch(g, 15, 293, 122 + _y, 8, 218, TOUCH_SCROLL, touch2);
 
-            LineupForm.LineupObj obj2 = lineup_[focus_];
+            LineupForm.LineupObj focused = lineup_[focus_];
             g.SetColor(255, 255, 255);
             font.SetSize(14, true);
-            if (obj2.action_ == ACTION_SITE) {
+            if (focused.action_ == ACTION_SITE) {
                 g.DrawString("ソラノパークに飛びます", 160, 291, DRAW_HCENTER);
-            } else if (obj2.action_ == ACTION_DOWNLOAD) {
+            } else if (focused.action_ == ACTION_DOWNLOAD) {
                 g.DrawString("アプリ紹介ページに飛びます", 160, 291, DRAW_HCENTER);
             }
 
@@ -327,7 +327,7 @@ namespace form
 
                 font.SetSize(16, true);
                 g.SetColor(255, 255, 255);
-                if (obj2.action_ == ACTION_SITE) {
+                if (focused.action_ == ACTION_SITE) {
                     g.DrawString("ソラノパークへ接続します", 160, 142, DRAW_HCENTER);
                 } else {
                     g.DrawString("アプリ紹介ページへ接続します", 160, 142, DRAW_HCENTER);

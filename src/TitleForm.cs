@@ -683,62 +683,62 @@ namespace form
 						g.DrawImage(GameForm.imgAnimal[3], GameForm.TitleAnimalX[0], 200f, 18 * animalFrame, 0, 18, 18);
 					}
 				}
-				int num2;
+				int human;
 				if (GameForm.TitleTime % 300 == 25)
 				{
-					num2 = 0;
-					GameForm.TitleHumanMode[num2] = 0;
-					GameForm.TitleHumanTime[num2] = 1;
-					GameForm.TitleHumanX[num2] = 240;
-					GameForm.TitleHumanY[num2] = 168;
-					GameForm.TitleHumanFace[num2] = 0;
-					GameForm.TitleHumanBody[num2] = 0;
+					human = 0;
+					GameForm.TitleHumanMode[human] = 0;
+					GameForm.TitleHumanTime[human] = 1;
+					GameForm.TitleHumanX[human] = 240;
+					GameForm.TitleHumanY[human] = 168;
+					GameForm.TitleHumanFace[human] = 0;
+					GameForm.TitleHumanBody[human] = 0;
 				}
 				if (GameForm.TitleTime % 300 == 145)
 				{
-					num2 = 1;
-					GameForm.TitleHumanMode[num2] = 1;
-					GameForm.TitleHumanTime[num2] = 1;
-					GameForm.TitleHumanX[num2] = -20;
-					GameForm.TitleHumanY[num2] = 168;
-					GameForm.TitleHumanFace[num2] = 35;
-					GameForm.TitleHumanBody[num2] = 1;
+					human = 1;
+					GameForm.TitleHumanMode[human] = 1;
+					GameForm.TitleHumanTime[human] = 1;
+					GameForm.TitleHumanX[human] = -20;
+					GameForm.TitleHumanY[human] = 168;
+					GameForm.TitleHumanFace[human] = 35;
+					GameForm.TitleHumanBody[human] = 1;
 				}
 				if (GameForm.TitleTime % 300 == 185)
 				{
 					if (GameForm.TitleTime / 300 == 2)
 					{
-						num2 = 2;
-						GameForm.TitleHumanMode[num2] = 2;
-						GameForm.TitleHumanTime[num2] = 1;
-						GameForm.TitleHumanX[num2] = -20;
-						GameForm.TitleHumanY[num2] = 169;
-						GameForm.TitleHumanFace[num2] = 63;
-						GameForm.TitleHumanBody[num2] = 46;
-						num2 = 3;
-						GameForm.TitleHumanMode[num2] = 2;
-						GameForm.TitleHumanTime[num2] = 1;
-						GameForm.TitleHumanX[num2] = -40;
-						GameForm.TitleHumanY[num2] = 169;
-						GameForm.TitleHumanFace[num2] = 24;
-						GameForm.TitleHumanBody[num2] = 45;
+						human = 2;
+						GameForm.TitleHumanMode[human] = 2;
+						GameForm.TitleHumanTime[human] = 1;
+						GameForm.TitleHumanX[human] = -20;
+						GameForm.TitleHumanY[human] = 169;
+						GameForm.TitleHumanFace[human] = 63;
+						GameForm.TitleHumanBody[human] = 46;
+						human = 3;
+						GameForm.TitleHumanMode[human] = 2;
+						GameForm.TitleHumanTime[human] = 1;
+						GameForm.TitleHumanX[human] = -40;
+						GameForm.TitleHumanY[human] = 169;
+						GameForm.TitleHumanFace[human] = 24;
+						GameForm.TitleHumanBody[human] = 45;
 					}
 					else
 					{
-						num2 = 2;
-						GameForm.TitleHumanMode[num2] = 2;
-						GameForm.TitleHumanTime[num2] = 1;
-						GameForm.TitleHumanX[num2] = -20;
-						GameForm.TitleHumanY[num2] = 169;
-						GameForm.TitleHumanFace[num2] = 4;
-						GameForm.TitleHumanBody[num2] = 6;
-						num2 = 3;
-						GameForm.TitleHumanMode[num2] = 2;
-						GameForm.TitleHumanTime[num2] = 1;
-						GameForm.TitleHumanX[num2] = -40;
-						GameForm.TitleHumanY[num2] = 169;
-						GameForm.TitleHumanFace[num2] = 24;
-						GameForm.TitleHumanBody[num2] = 7;
+						human = 2;
+						GameForm.TitleHumanMode[human] = 2;
+						GameForm.TitleHumanTime[human] = 1;
+						GameForm.TitleHumanX[human] = -20;
+						GameForm.TitleHumanY[human] = 169;
+						GameForm.TitleHumanFace[human] = 4;
+						GameForm.TitleHumanBody[human] = 6;
+						human = 3;
+						GameForm.TitleHumanMode[human] = 2;
+						GameForm.TitleHumanTime[human] = 1;
+						GameForm.TitleHumanX[human] = -40;
+						GameForm.TitleHumanY[human] = 169;
+						GameForm.TitleHumanFace[human] = 24;
+						GameForm.TitleHumanBody[human] = 7;
 					}
 				}
 				for (int i = 0; i < GameForm.TitleHumanTime.Length; i++)

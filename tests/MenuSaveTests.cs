@@ -97,7 +97,7 @@ public class MenuSaveTests {
 	/* ---- game menu and building ---- */
 
 	[Fact]
-	public void Job5_1_Soft2OpensTheMenuUpDownMoveSoft2Closes() {
+	public void Soft2OpensTheMenuUpDownMoveSoft2Closes() {
 		using (Play p = Game()) {
 			p.Key(Play.SOFT2);
 			Assert.Equal(1, GameForm.ModeMenu);
@@ -115,7 +115,7 @@ public class MenuSaveTests {
 	}
 
 	[Fact]
-	public void Job5_2_CatalogSwitchesTabsAndListsEachTabsItemsWithCosts() {
+	public void CatalogSwitchesTabsAndListsEachTabsItemsWithCosts() {
 		using (Play p = Game()) {
 			Menu(p, 0);
 			Assert.Equal(1, GameForm.ModeForm);
@@ -137,7 +137,7 @@ public class MenuSaveTests {
 	}
 
 	[Fact]
-	public void Job5_3_PlacingAFacilityShowsBlueAndBuildsForTheCost() {
+	public void PlacingAFacilityShowsBlueAndBuildsForTheCost() {
 		using (Play p = Game()) {
 			Pick(p, 1, 3);
 			Assert.Equal(1, GameForm.PointerMode);
@@ -154,7 +154,7 @@ public class MenuSaveTests {
 	}
 
 	[Fact]
-	public void Job5_4_OccupiedOrTooExpensiveShowsRedAndBuildsNothing() {
+	public void OccupiedOrTooExpensiveShowsRedAndBuildsNothing() {
 		using (Play p = Game()) {
 			Pick(p, 1, 3);
 			At(p, 7, 7);
@@ -175,7 +175,7 @@ public class MenuSaveTests {
 	}
 
 	[Fact]
-	public void Job5_5_RoadFromOneTileToAnotherFourAwayCostsWhatTheBarShows() {
+	public void RoadFromOneTileToAnotherFourAwayCostsWhatTheBarShows() {
 		using (Play p = Game()) {
 			Pick(p, 0, 0);
 			Assert.Equal(1, GameForm.PointerIndex);
@@ -192,7 +192,7 @@ public class MenuSaveTests {
 	}
 
 	[Fact]
-	public void Job5_6_DestroyRemovesTheFacilityForTheCostShown() {
+	public void DestroyRemovesTheFacilityForTheCostShown() {
 		using (Play p = Game()) {
 			Pick(p, 1, 3);
 			At(p, 7, 7);
@@ -214,7 +214,7 @@ public class MenuSaveTests {
 	/* ---- system menu and the save slots ---- */
 
 	[Fact]
-	public void Job6_1_SaveShowsDoneAndTheSlotScreenShowsItAfterRestart() {
+	public void SaveShowsDoneAndTheSlotScreenShowsItAfterRestart() {
 		string dir;
 		int day;
 		long money;
@@ -237,7 +237,7 @@ public class MenuSaveTests {
 	}
 
 	[Fact]
-	public void Job6_2_ContinueLoadsDateMoneyAndBuildings() {
+	public void ContinueLoadsDateMoneyAndBuildings() {
 		string dir;
 		using (Play p = Game()) {
 			dir = p.Dir;
@@ -258,7 +258,7 @@ public class MenuSaveTests {
 	}
 
 	[Fact]
-	public void Job6_3_InterruptedSaveResumesAndASlotWithoutOneCannotBeChosen() {
+	public void InterruptedSaveResumesAndASlotWithoutOneCannotBeChosen() {
 		string dir;
 		using (Play p = Game()) {
 			dir = p.Dir;
@@ -282,7 +282,7 @@ public class MenuSaveTests {
 	}
 
 	[Fact]
-	public void Job6_4_StartOverOnASavedSlotAsksAndYesStartsANewGame() {
+	public void StartOverOnASavedSlotAsksAndYesStartsANewGame() {
 		string dir;
 		using (Play p = Game()) {
 			dir = p.Dir;
@@ -310,7 +310,7 @@ public class MenuSaveTests {
 	}
 
 	[Fact]
-	public void Job6_5_DeleteEmptiesTheSlotAlsoAfterRestart() {
+	public void DeleteEmptiesTheSlotAlsoAfterRestart() {
 		string dir;
 		using (Play p = Game()) {
 			dir = p.Dir;
@@ -332,7 +332,7 @@ public class MenuSaveTests {
 	}
 
 	[Fact]
-	public void Job6_6_SavesInSlotOneAndTwoStayApart() {
+	public void SavesInSlotOneAndTwoStayApart() {
 		string dir;
 		using (Play p = Game()) {
 			dir = p.Dir;
@@ -359,7 +359,7 @@ public class MenuSaveTests {
 	}
 
 	[Fact]
-	public void Job6_7_UnreadableSaveShowsLoadFailedAndTheTitleStaysUsable() {
+	public void UnreadableSaveShowsLoadFailedAndTheTitleStaysUsable() {
 		using (Play p = new Play().ToTitle()) {
 			Ad.sysSave_.ints[6] = 10401;
 			Ad.sysSave_.strs[2] = "X";
@@ -380,7 +380,7 @@ public class MenuSaveTests {
 	}
 
 	[Fact]
-	public void Job6_8_BgmVolumeIsKeptAndDoubleSpeedRunsTheCalendarTwiceAsFast() {
+	public void BgmVolumeIsKeptAndDoubleSpeedRunsTheCalendarTwiceAsFast() {
 		string dir;
 		using (Play p = Game()) {
 			dir = p.Dir;
@@ -408,7 +408,7 @@ public class MenuSaveTests {
 	}
 
 	[Fact]
-	public void Job6_9_HelpShowsPageOneAndThirtyTwoAndRecordsShow() {
+	public void HelpShowsPageOneAndThirtyTwoAndRecordsShow() {
 		using (Play p = Game()) {
 			Sys(p, 2);
 			Assert.Equal(7, GameForm.ModeForm);
@@ -431,7 +431,7 @@ public class MenuSaveTests {
 	}
 
 	[Fact]
-	public void Job6_10_EndGameYesEndsTheProgramNoReturns() {
+	public void EndGameYesEndsTheProgramNoReturns() {
 		using (Play p = Game()) {
 			Sys(p, 4);
 			Assert.Equal("ゲームを終了します", Text(p));
@@ -573,7 +573,7 @@ public class MenuSaveTests {
 	static SKColor Field(Play p, int x, int y) => p.App.GetScreen().GetPixel(x - GameForm.CameraX, y - GameForm.CameraY);
 
 	[Fact]
-	public void Job10_1_AFlowerbedAndAShopBesideItBothStandOnTheField() {
+	public void AFlowerbedAndAShopBesideItBothStandOnTheField() {
 		using (Play p = Game()) {
 			Pick(p, 0, 2);
 			Assert.True(GameForm.KentikuGraph[GameForm.KentikuPointIndex[GameForm.PointerIndex]] < 0);
@@ -593,7 +593,7 @@ public class MenuSaveTests {
 	}
 
 	[Fact]
-	public void Job10_2_TheMenuShowsOverTheFieldWithTheResearchBarAndOnlyItsOwnTaps() {
+	public void TheMenuShowsOverTheFieldWithTheResearchBarAndOnlyItsOwnTaps() {
 		using (Play p = Game()) {
 			SKBitmap field = p.App.GetScreen().Copy();
 			p.Key(Play.SOFT2);
